@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker; PoliceCarContainer uses it to find police cars among its children.
+/// </summary>
+public class PoliceCar : MonoBehaviour {
+}

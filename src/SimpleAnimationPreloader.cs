@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SimpleAnimationPreloader : MonoBehaviour
+{
+
+	public FramesAnimationUI animationObject;
+
+	void Start()
+	{
+		animationObject.play(true, () => 
+		                     {
+			Utils.playTween(animationObject.gameObject, true, (GameObject a) =>
+			                {
+				CustomUnitySingletonPersistent<TransitionManager>.Instance.navigateToScene("GameScene");
+			});
+		});
+	}
+}
