@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows its on elements for true and its off elements for false.
+/// </summary>
+public class CustomToggleElements : MonoBehaviour
+{
+	public GameObject[] onElements;
+	public GameObject[] offElements;
+
+	bool _value;
+	public bool value
+	{
+		get { return _value; }
+		set {
+			_value = value;
+			Utils.SetActive(onElements, value);
+			Utils.SetActive(offElements, !value);
+		}
+	}
+}

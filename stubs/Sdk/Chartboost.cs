@@ -1,0 +1,197 @@
+// Stands in for the Chartboost SDK (namespace ChartboostSDK), as ChartboostCustomManager and MobileManager call it.
+// Interstitials and rewarded videos are there once auto-caching is on; a shown ad is visible for about a
+// second, then closes (a rewarded video completes first); the back key closes a showing ad.
+using System;
+using UnityEngine;
+
+namespace ChartboostSDK
+{
+	public class CBLocation
+	{
+		public static readonly CBLocation Default = new CBLocation("Default");
+
+		private readonly string name;
+
+		private CBLocation(string name)
+		{
+			this.name = name;
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
+	}
+
+	public enum CBImpressionError { NoAdFound }
+
+	// Click errors are never raised here; the type exists for didFailToRecordClick.
+	public enum CBClickError { }
+
+	public static class Chartboost
+	{
+		public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
+		public static event Action<CBLocation> didDismissInterstitial;
+		public static event Action<CBLocation> didCloseInterstitial;
+		public static event Action<CBLocation> didClickInterstitial;
+		public static event Action<CBLocation> didCacheInterstitial;
+		public static event Func<CBLocation, bool> shouldDisplayInterstitial;
+		public static event Action<CBLocation> didDisplayInterstitial;
+
+		public static event Action<CBLocation, CBImpressionError> didFailToLoadMoreApps;
+		public static event Action<CBLocation> didDismissMoreApps;
+		public static event Action<CBLocation> didCloseMoreApps;
+		public static event Action<CBLocation> didClickMoreApps;
+		public static event Action<CBLocation> didCacheMoreApps;
+		public static event Func<CBLocation, bool> shouldDisplayMoreApps;
+		public static event Action<CBLocation> didDisplayMoreApps;
+
+		public static event Action<CBLocation, CBClickError> didFailToRecordClick;
+
+		public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
+		public static event Action<CBLocation> didDismissRewardedVideo;
+		public static event Action<CBLocation> didCloseRewardedVideo;
+		public static event Action<CBLocation> didClickRewardedVideo;
+		public static event Action<CBLocation> didCacheRewardedVideo;
+		public static event Func<CBLocation, bool> shouldDisplayRewardedVideo;
+		public static event Action<CBLocation, int> didCompleteRewardedVideo;
+		public static event Action<CBLocation> didDisplayRewardedVideo;
+
+		public static event Action<CBLocation> didCacheInPlay;
+		public static event Action<CBLocation, CBImpressionError> didFailToLoadInPlay;
+		public static event Action didPauseClickForConfirmation;
+
+		public static event Action<CBLocation> willDisplayVideo;
+
+		private static bool autoCacheAds;
+		private static bool requestInterstitialsInFirstSession;
+		private static bool displayLoadingViewForMoreApps;
+
+		/// <summary>The ad on screen, null when none shows.</summary>
+		private static ShownAd showing;
+
+		private class ShownAd
+		{
+			public CBLocation location;
+			public bool rewarded;
+		}
+
+		public static void setAutoCacheAds(bool autoCacheAds)
+		{
+			Chartboost.autoCacheAds = autoCacheAds;
+		}
+
+		public static void setShouldRequestInterstitialsInFirstSession(bool shouldRequest)
+		{
+			requestInterstitialsInFirstSession = shouldRequest;
+		}
+
+		public static void setShouldDisplayLoadingViewForMoreApps(bool shouldDisplay)
+		{
+			displayLoadingViewForMoreApps = shouldDisplay;
+		}
+
+		public static bool hasInterstitial(CBLocation location)
+		{
+			return autoCacheAds;
+		}
+
+		public static bool hasRewardedVideo(CBLocation location)
+		{
+			return autoCacheAds;
+		}
+
+		public static bool isImpressionVisible()
+		{
+			return showing != null;
+		}
+
+		public static void showInterstitial(CBLocation location)
+		{
+			show(location, false);
+		}
+
+		public static void showRewardedVideo(CBLocation location)
+		{
+			show(location, true);
+		}
+
+		private static void show(CBLocation location, bool rewarded)
+		{
+			string kind = rewarded ? "rewarded video" : "interstitial";
+			if (!autoCacheAds || showing != null)
+			{
+				Engine.Print("[Chartboost] no " + kind + " at " + location);
+				Action<CBLocation, CBImpressionError> failed = rewarded ? didFailToLoadRewardedVideo : didFailToLoadInterstitial;
+				if (failed != null) failed(location, CBImpressionError.NoAdFound);
+				return;
+			}
+			Engine.Print("[Chartboost] show " + kind + " at " + location);
+			Func<CBLocation, bool> should = rewarded ? shouldDisplayRewardedVideo : shouldDisplayInterstitial;
+			if (should != null)
+			{
+				foreach (Func<CBLocation, bool> handler in should.GetInvocationList())
+				{
+					if (!handler(location))
+					{
+						Engine.Print("[Chartboost] " + kind + " at " + location + " not displayed");
+						return;
+					}
+				}
+			}
+			ShownAd ad = new ShownAd { location = location, rewarded = rewarded };
+			showing = ad;
+			if (rewarded && willDisplayVideo != null) willDisplayVideo(location);
+			Action<CBLocation> displayed = rewarded ? didDisplayRewardedVideo : didDisplayInterstitial;
+			if (displayed != null) displayed(location);
+			Engine.Schedule(1f, () => {
+				if (showing != ad) return;
+				// The reward amount is set per app on the ad network's side; the stand-in pays one.
+				if (rewarded && didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 1);
+				close(ad);
+			});
+		}
+
+		private static void close(ShownAd ad)
+		{
+			showing = null;
+			Engine.Print("[Chartboost] " + (ad.rewarded ? "rewarded video" : "interstitial") + " at " + ad.location + " closed");
+			Action<CBLocation> closed = ad.rewarded ? didCloseRewardedVideo : didCloseInterstitial;
+			if (closed != null) closed(ad.location);
+		}
+
+		/// <summary>Closes the showing ad (without its reward); false when none shows.</summary>
+		internal static bool closeShowing()
+		{
+			if (showing == null) return false;
+			close(showing);
+			return true;
+		}
+
+		internal static void ResetState()
+		{
+			didFailToLoadInterstitial = null; didDismissInterstitial = null; didCloseInterstitial = null;
+			didClickInterstitial = null; didCacheInterstitial = null; shouldDisplayInterstitial = null; didDisplayInterstitial = null;
+			didFailToLoadMoreApps = null; didDismissMoreApps = null; didCloseMoreApps = null;
+			didClickMoreApps = null; didCacheMoreApps = null; shouldDisplayMoreApps = null; didDisplayMoreApps = null;
+			didFailToRecordClick = null;
+			didFailToLoadRewardedVideo = null; didDismissRewardedVideo = null; didCloseRewardedVideo = null; didClickRewardedVideo = null;
+			didCacheRewardedVideo = null; shouldDisplayRewardedVideo = null; didCompleteRewardedVideo = null; didDisplayRewardedVideo = null;
+			didCacheInPlay = null; didFailToLoadInPlay = null; didPauseClickForConfirmation = null;
+			willDisplayVideo = null;
+			autoCacheAds = false;
+			requestInterstitialsInFirstSession = false;
+			displayLoadingViewForMoreApps = false;
+			showing = null;
+		}
+	}
+
+	public static class CBExternal
+	{
+		/// <summary>The back key: closes a showing ad and returns true; false when none shows.</summary>
+		public static bool onBackPressed()
+		{
+			return Chartboost.closeShowing();
+		}
+	}
+}
