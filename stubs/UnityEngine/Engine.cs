@@ -264,7 +264,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+					if (f.IsInitOnly) continue;
 					if (!standIn && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
