@@ -240,8 +240,9 @@ public static class Scenes
 		garage.garageObject = Make("GarageWorld", garage.gameObject, false);
 		GameObject turntable = Make("Turntable", garage.garageObject);
 		garage.carsArray = Enumerable.Range(0, Cars).Select(i => Make("GarageCar" + i, turntable, false)).ToArray();
+		// The rig follows the car; the camera in it moves up and down as RotateCameraButton orbits.
 		VehicleCameraController camera = Make<VehicleCameraController>("GarageCamera", garage.garageObject);
-		camera.gameObject.AddComponent<Camera>();
+		Camera lens = Make<Camera>("GarageCameraLens", camera.gameObject);
 		garage.vehicleCamera = camera;
 
 		garage.menuPanel = Make("GarageMenu", garage.gameObject, false);
@@ -255,7 +256,7 @@ public static class Scenes
 		CurrencyPanel currency = Make<CurrencyPanel>("GarageCurrencyPanel", garage.menuPanel);
 		currency.coinsLabel = Label("GarageDiamondsLabel", currency.gameObject);
 		RotateCameraButton orbit = Make<RotateCameraButton>("RotateCameraArea", garage.menuPanel);
-		orbit.cameraTransform = camera.transform;
+		orbit.cameraTransform = lens.transform;
 		orbit.targetYLimit = new Vector2(0.5f, 6f);
 		Make<RotateCarButton>("RotateCarArea", garage.menuPanel).carTransform = turntable.transform;
 		return garage.gameObject;

@@ -313,6 +313,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in Roots().Where(g => g.sceneName != DontDestroyScene).ToList()) Destroy(go);
 			activeScene = name;
+			Print("[Scene] " + name + " loaded");
 			int first = objects.Count;
 			building = true;
 			try { build(); }

@@ -125,7 +125,7 @@ namespace UnityEngine
 		{
 			a %= 360f;
 			if (a < 0) a += 360f;
-			return a >= 359.9999f ? 0 : a;
+			return a >= 359.9999f || a == 0 ? 0 : a;
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
