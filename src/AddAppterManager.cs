@@ -221,7 +221,7 @@ public class AddAppterManager : PersistentLocalSingleton<AddAppterManager>, AdPr
     public void showVideo(Action onFinished)
     {
 
-        videoPlacement.showPlacement(onFinished);
+        videoPlacement.showPlacement(null, onFinished);
     }
     #endregion
 
