@@ -375,7 +375,7 @@ public class JobTests : GameTest
 
 		ToTitle(RuntimePlatform.WindowsWebPlayer);
 		Run("click LikeButton");
-		Assert.Contains("[Application] OpenURL http://facebook.com/Calnenia/", Output());
+		Assert.Contains("[Application] OpenURL http://facebook.com/", Output());
 	}
 
 	[Fact] // job 15

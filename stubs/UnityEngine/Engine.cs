@@ -476,6 +476,9 @@ namespace UnityEngine
 		/// <summary>Runs one typed command (see the README); input commands are followed by one frame.</summary>
 		public static bool Execute(string line)
 		{
+			// "#" starts a comment, at the start of a line or after a space.
+			int comment = line.TrimStart().StartsWith("#") ? 0 : line.IndexOf(" #", StringComparison.Ordinal);
+			if (comment >= 0) line = line.Substring(0, comment);
 			string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return true;
 			string rest = line.Trim().Substring(words[0].Length).Trim();
