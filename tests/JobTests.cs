@@ -104,6 +104,9 @@ public class JobTests : GameTest
 		Assert.Equal(0, Data.persistentObject.starsLevels[0]);
 		Assert.False(Data.persistentObject.unlockLevels[1]);
 		Assert.False(Data.persistentObject.boughtCars[1]);
+		Engine.Pause(true); // the device pauses the app: the reset is saved too
+		ToTitle();
+		Assert.False(Data.persistentObject.boughtCars[1]);
 	}
 
 	[Fact] // job 4

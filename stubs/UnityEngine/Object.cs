@@ -121,7 +121,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -187,7 +186,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
 	}
@@ -220,7 +218,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 	}
 
 	public class ScriptableObject : Object
@@ -269,9 +266,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -300,7 +294,6 @@ namespace UnityEngine
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 	}
 
 	public class RectTransform : Transform

@@ -112,7 +112,6 @@ namespace UnityEngine
 
 		public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values)); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void SetInt(string key, int value) { values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { string v; return values.TryGetValue(key, out v) ? v : defaultValue; }
