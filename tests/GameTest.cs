@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -57,6 +58,20 @@ public abstract class GameTest : IDisposable
 	{
 		Run("click LevelSelectButton", "wait 1", "click Pack" + pack, "wait 1", "click Level" + level, "wait 3", "click PlayButton", "wait 3");
 		Assert.NotNull(GameObject.Find("HudPanel"));
+	}
+
+	/// <summary>Drives the car through the spots of the level on screen and holds it in the parking place.</summary>
+	protected void Win()
+	{
+		Run("press GasPedal", "wait 0.5", "release GasPedal");
+		string car = Hud.playercar.currentSkin.name;
+		foreach (ParkingSpot spot in Hud.currentLevel.parkingSpotArray)
+		{
+			Vector3 p = spot.transform.position;
+			Run(string.Format(CultureInfo.InvariantCulture, "move {0} {1} {2} {3} {4}", car, p.x, p.y, p.z, spot.transform.eulerAngles.y), "wait 0.5");
+		}
+		Run("wait 6");
+		Assert.True(Active("CompletePanel"));
 	}
 
 	protected static T Find<T>(string name) where T : Component { return Engine.Named(name, false).GetComponent<T>(); }

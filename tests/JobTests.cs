@@ -15,20 +15,6 @@ public class JobTests : GameTest
 	/// <summary>A hit holding every part (fields as the cache file keeps them, e.g. "ec=LevelWin").</summary>
 	bool Hit(params string[] parts) { return Hits().Any(h => parts.All(h.Contains)); }
 
-	/// <summary>Drives the car through the spots of the level on screen and holds it in the parking place.</summary>
-	void Win()
-	{
-		Run("press GasPedal", "wait 0.5", "release GasPedal");
-		string car = Hud.playercar.currentSkin.name;
-		foreach (ParkingSpot spot in Hud.currentLevel.parkingSpotArray)
-		{
-			Vector3 p = spot.transform.position;
-			Run(string.Format(CultureInfo.InvariantCulture, "move {0} {1} {2} {3} {4}", car, p.x, p.y, p.z, spot.transform.eulerAngles.y), "wait 0.5");
-		}
-		Run("wait 6");
-		Assert.True(Active("CompletePanel"));
-	}
-
 	/// <summary>Hits the wall at speed 5, then waits out the 3.5 s cooldown.</summary>
 	void Crash(int times)
 	{

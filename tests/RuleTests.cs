@@ -13,19 +13,6 @@ public class RuleTests : GameTest
 	static LocalDataObject Settings { get { return CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData; } }
 	int Count(string part) { return Hits().Count(h => h.Contains(part)); }
 
-	/// <summary>Starts the clock, drives Car0 through the spots of the level on screen and holds it in the parking place.</summary>
-	void Win()
-	{
-		Run("press GasPedal", "release GasPedal");
-		foreach (ParkingSpot spot in Hud.currentLevel.parkingSpotArray)
-		{
-			Vector3 p = spot.transform.position;
-			Run(string.Format(CultureInfo.InvariantCulture, "move Car0 {0} {1} {2} {3}", p.x, p.y, p.z, spot.transform.eulerAngles.y));
-		}
-		Run("wait 5.1");
-		Assert.True(Active("CompletePanel"));
-	}
-
 	// ------------------------------------------------------------ DataManager
 
 	[Fact]
