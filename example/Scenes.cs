@@ -147,9 +147,6 @@ public static class Scenes
 		web.moreGamesUrl = "https://games.example.com/";
 		web.gameName = "ParkingGame";
 		web.cobrand = WebManager.Cobrands.y8;
-		Manager<AchievementManager>();
-		Manager<AdMobCustomManager>();
-		Manager<RevMobCustomManager>();
 
 		FramesAnimationUI frames = Make<FramesAnimationUI>("PreloaderAnimation");
 		frames.gameObject.AddComponent<Image>();

@@ -12,12 +12,6 @@ public class AnalyticsManager : CustomUnitySingletonPersistent<AnalyticsManager>
 	/// </summary>
 	public void SendEventHit(string eventName, Dictionary<string, object> data)
 	{
-		if(data == null || data.Count == 0)
-		{
-			PersistentLocalSingleton<SeltetorGoogleAnalytics>.Instance.sendEventHit(eventName, null);
-			return;
-		}
-
 		foreach(KeyValuePair<string, object> entry in data)
 		{
 			PersistentLocalSingleton<SeltetorGoogleAnalytics>.Instance.sendEventHit(eventName, entry.Key, entry.Value.ToString(), entry.Value is int ? (int)entry.Value : -1);

@@ -18,12 +18,10 @@ public static class AATKitBinding
 		public PlacementSize size;
 		public bool hasAd;
 		public bool inView;
-		public BannerAlignment alignment = BannerAlignment.BottomCenter;
 		public float autoReloadSeconds;
 	}
 
 	private static string receiverName;
-	private static readonly HashSet<Network> disabledNetworks = new HashSet<Network>();
 	private static readonly Dictionary<string, Placement> placements = new Dictionary<string, Placement>();
 
 	public static string GetVersion()
@@ -39,7 +37,6 @@ public static class AATKitBinding
 
 	public static void SetNetworkEnabled(Network network, bool enabled)
 	{
-		if (enabled) disabledNetworks.Remove(network); else disabledNetworks.Add(network);
 	}
 
 	public static void CreatePlacement(string placementName, PlacementSize size)
@@ -65,7 +62,6 @@ public static class AATKitBinding
 
 	public static void SetPlacementAlignment(string placementName, BannerAlignment alignment)
 	{
-		placements[placementName].alignment = alignment;
 	}
 
 	/// <summary>The placement loads an ad by the next frame.</summary>
@@ -128,7 +124,6 @@ public static class AATKitBinding
 	internal static void ResetState()
 	{
 		receiverName = null;
-		disabledNetworks.Clear();
 		placements.Clear();
 	}
 }

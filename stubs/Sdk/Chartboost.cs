@@ -64,8 +64,6 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> willDisplayVideo;
 
 		private static bool autoCacheAds;
-		private static bool requestInterstitialsInFirstSession;
-		private static bool displayLoadingViewForMoreApps;
 
 		/// <summary>The ad on screen, null when none shows.</summary>
 		private static ShownAd showing;
@@ -83,12 +81,10 @@ namespace ChartboostSDK
 
 		public static void setShouldRequestInterstitialsInFirstSession(bool shouldRequest)
 		{
-			requestInterstitialsInFirstSession = shouldRequest;
 		}
 
 		public static void setShouldDisplayLoadingViewForMoreApps(bool shouldDisplay)
 		{
-			displayLoadingViewForMoreApps = shouldDisplay;
 		}
 
 		public static bool hasInterstitial(CBLocation location)
@@ -180,8 +176,6 @@ namespace ChartboostSDK
 			didCacheInPlay = null; didFailToLoadInPlay = null; didPauseClickForConfirmation = null;
 			willDisplayVideo = null;
 			autoCacheAds = false;
-			requestInterstitialsInFirstSession = false;
-			displayLoadingViewForMoreApps = false;
 			showing = null;
 		}
 	}

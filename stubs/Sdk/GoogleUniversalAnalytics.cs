@@ -26,12 +26,10 @@ public class GoogleUniversalAnalytics
 		get { return true; }
 	}
 
-	private MonoBehaviour owner;
 	private string trackingID;
 	private string clientID;
 	private string appName;
 	private string appVersion;
-	private bool useHTTPS;
 	private string offlineCacheFilePath;
 	private StreamWriter cacheFile;
 
@@ -40,12 +38,10 @@ public class GoogleUniversalAnalytics
 
 	public void initialize(MonoBehaviour owner, string trackingID, string clientID, string appName, string appVersion, bool useHTTPS, string offlineCacheFilePath)
 	{
-		this.owner = owner;
 		this.trackingID = trackingID;
 		this.clientID = clientID;
 		this.appName = appName;
 		this.appVersion = appVersion;
-		this.useHTTPS = useHTTPS;
 		this.offlineCacheFilePath = offlineCacheFilePath;
 		Engine.Print("[GoogleAnalytics] initialised " + trackingID + " for client " + clientID);
 	}

@@ -1,7 +1,7 @@
 // Stands in for the native pop-up and device plug-in, as MobileManager calls it: MobileNativeMessage,
 // MobileNativeDialog, MobileNativeRateUs (MNDialogResult), the MNP preloader, ImmersiveMode,
 // UM_NotificationController and IOSNativeSettings. A pop-up prints its title, text and buttons and stays
-// open until the typed `answer` (SdkConsole.Answer); the device calls keep what they are given.
+// open until the typed `answer` (SdkConsole.Answer); the device calls print what they are given.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -139,11 +139,8 @@ public static class MNP
 
 public class ImmersiveMode : SA_Singleton<ImmersiveMode>
 {
-	private bool enabled;
-
 	public void EnableImmersiveMode()
 	{
-		enabled = true;
 		Engine.Print("[Device] immersive mode on");
 	}
 }

@@ -5,25 +5,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { VelocityChange }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public float mass = 1f;
 		public bool isKinematic;
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.VelocityChange: velocity += force; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-				default: velocity += force / mass * Time.deltaTime; break;
-			}
+			if (!isKinematic) velocity += force;
 		}
 	}
 
@@ -136,11 +128,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture;
-		public Rect rect;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
+			return new Sprite { texture = texture, name = texture.name };
 		}
 	}
 
@@ -159,7 +150,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying;
 
 		public void PlayOneShot(AudioClip clip)

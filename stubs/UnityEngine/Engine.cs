@@ -416,7 +416,6 @@ namespace UnityEngine
 			if (co.wait is WaitForSeconds) return Time.time >= co.resumeTime;
 			if (co.wait is AsyncOperation) return ((AsyncOperation)co.wait).isDone;
 			if (co.wait is WWW) return ((WWW)co.wait).isDone;
-			if (co.wait is Coroutine) return ((Coroutine)co.wait).done;
 			return true;
 		}
 

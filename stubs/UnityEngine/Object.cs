@@ -34,11 +34,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static void Destroy(Object obj, float t = 0f)
-		{
-			if (t > 0) Engine.Schedule(t, () => Engine.Destroy(obj));
-			else Engine.Destroy(obj);
-		}
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
 		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj); }
 
@@ -169,7 +165,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public static GameObject Find(string name)
 		{
@@ -187,7 +182,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -215,7 +209,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 	}

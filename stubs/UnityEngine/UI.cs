@@ -79,10 +79,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public class Selectable : MonoBehaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : MonoBehaviour { }
 
 	public class Button : Selectable, IPointerClickHandler
 	{
@@ -92,7 +89,7 @@ namespace UnityEngine.UI
 
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (interactable) onClick.Invoke();
+			onClick.Invoke();
 		}
 	}
 
