@@ -377,7 +377,7 @@ public class JobTests : GameTest
 		Assert.Null(SdkConsole.OpenDialog);
 		Run("click GarageButton", "wait 3");
 		Assert.Contains("\"Like this game?\"", SdkConsole.OpenDialog);
-		Run("answer rated");
+		Run("answer rated", "wait 3"); // the interstitial on the way to the garage is used up: its next loads
 		Assert.True(Data.persistentObject.hasRatedApp);
 		Ads.showInterstitial("first");
 		Run("wait 1");

@@ -181,6 +181,23 @@ public class RuleTests : GameTest
 		Assert.Contains("banner BannerPlacement shows", Output());
 	}
 
+	[Fact]
+	public void AShownVideoIsUsedUpSoTheProvidersTakeTurnsUntilNoneHasOneAndEachPaysOnce()
+	{
+		ToTitle();
+		Run("click StoreButton", "wait 1", "click StoreItem0", "wait 1.5"); // AddAppter's video has closed
+		Run("click StoreItem0", "click StoreItem0", "wait 1.1"); // Chartboost's shows, Unity Ads' too, and both close
+		Run("click StoreItem0"); // none has a video yet
+		Assert.Equal(1, Count("ec=AdEmpty_Video&ea=Placement"));
+		Assert.Equal(0, Find<ItemButtonStore>("StoreItem0").icon.index); // the free pack loses its video look
+		Run("wait 3");
+		foreach (string provider in new[] { "AddAppterManager", "ChartboostCustomManager", "UnityAdsManager" })
+			Assert.Equal(1, Count("ec=AdStarted_Video&ea=AdProvider&el=" + provider));
+		Assert.Equal(3, Count("ec=AdComplete_Video&ea=Placement"));
+		Assert.Equal(11, Save.diamonds);
+		Assert.Equal(1, Find<ItemButtonStore>("StoreItem0").icon.index); // the next videos have loaded
+	}
+
 	// ------------------------------------------------------------ settings parsers
 
 	[Fact]
@@ -283,8 +300,12 @@ public class RuleTests : GameTest
 		Debug.LogError("other");
 		Debug.LogError("boom");
 		Debug.LogException(new InvalidOperationException("bad"));
+		GameObject thrower = new GameObject("Thrower");
+		thrower.AddComponent<Thrower>();
+		Run("wait " + 5 * Engine.FrameStep); // the same exception in five frames' Update
+		UnityEngine.Object.Destroy(thrower);
 		string[] errors = Hits().Where(h => h.Contains("t=exception")).ToArray();
-		Assert.Equal(4, errors.Length);
+		Assert.Equal(5, errors.Length);
 		Assert.Contains("exd=%28Error%29boom", errors[2]);
 		Assert.EndsWith("exf=0", errors[0]);
 		Assert.EndsWith("exf=1", errors[3]);
@@ -297,4 +318,10 @@ public class RuleTests : GameTest
 		Debug.LogError("after");
 		Assert.Equal(hits, Hits().Length);
 	}
+}
+
+/// <summary>A script whose Update throws each frame.</summary>
+public class Thrower : MonoBehaviour
+{
+	void Update() { throw new InvalidOperationException("again"); }
 }

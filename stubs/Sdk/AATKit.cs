@@ -1,7 +1,8 @@
 // Stands in for the AATKit ad mediation binding (AATKitBinding), as AddAppterManager calls it.
 // It answers by SendMessage to the object named in Init, with the placement name: a reloaded placement gets
 // OnHaveAd; a shown fullscreen ad sends OnPauseForAd, OnUserEarnedIncentive and OnResumeAfterAd when it
-// closes; showing a placement that has no ad sends OnNoAd.
+// closes a second later, and is used up: an auto-reloading placement has the next ad 3 s of game time after
+// that (the given seconds, if longer); showing a placement that has no ad sends OnNoAd.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,6 +21,9 @@ public static class AATKitBinding
 		public bool inView;
 		public float autoReloadSeconds;
 	}
+
+	/// <summary>Seconds from a shown fullscreen ad's close to the next ad of an auto-reloading placement, at the least.</summary>
+	private const float NextLoadSeconds = 3f;
 
 	private static string receiverName;
 	private static readonly Dictionary<string, Placement> placements = new Dictionary<string, Placement>();
@@ -70,7 +74,7 @@ public static class AATKitBinding
 		loadLater(placementName, placements[placementName], 0);
 	}
 
-	/// <summary>The placement loads an ad after the given seconds, and again that long after each shown ad closes.</summary>
+	/// <summary>The placement loads an ad after the given seconds, and again after each shown ad closes (see NextLoadSeconds).</summary>
 	public static void StartPlacementAutoReloadWithSeconds(string placementName, int seconds)
 	{
 		Placement placement = placements[placementName];
@@ -95,7 +99,7 @@ public static class AATKitBinding
 			// The stand-in can't tell rewarded networks from others, so every fullscreen ad may pay.
 			send("OnUserEarnedIncentive", placementName);
 			send("OnResumeAfterAd", placementName);
-			if (placement.autoReloadSeconds > 0) loadLater(placementName, placement, placement.autoReloadSeconds);
+			if (placement.autoReloadSeconds > 0) loadLater(placementName, placement, Mathf.Max(placement.autoReloadSeconds, NextLoadSeconds));
 		});
 	}
 

@@ -43,8 +43,8 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
 	/// <summary>The paid answer a test asked for, used by the next purchase only; null: unpaid.</summary>
 	private static UM_PurchaseResult nextPaid;
 
-	/// <summary>Test hook: the next purchase succeeds with this price, currency and receipt.</summary>
-	public static void SetNextPurchaseSucceeds(string actualPrice, string currencyCode, string receipt)
+	/// <summary>Test hook (the tests' assembly alone sees it): the next purchase succeeds with this price, currency and receipt.</summary>
+	internal static void SetNextPurchaseSucceeds(string actualPrice, string currencyCode, string receipt)
 	{
 		nextPaid = new UM_PurchaseResult { isSuccess = true };
 		nextPaid.product = new UM_InAppProduct { ActualPrice = actualPrice, LocalizedPrice = actualPrice + " " + currencyCode, CurrencyCode = currencyCode };

@@ -1,6 +1,7 @@
 // Stands in for the Chartboost SDK (namespace ChartboostSDK), as ChartboostCustomManager and MobileManager call it.
-// Interstitials and rewarded videos are there once auto-caching is on; a shown ad is visible for about a
-// second, then closes (a rewarded video completes first); the back key closes a showing ad.
+// Once auto-caching is on, one interstitial and one rewarded video load after half a second (didCache...).
+// A shown ad is used up: it is visible for a second, then closes (a rewarded video completes first), and the
+// next of its kind loads 3 s of game time after it closes. The back key closes a showing ad.
 using System;
 using UnityEngine;
 
@@ -63,7 +64,11 @@ namespace ChartboostSDK
 
 		public static event Action<CBLocation> willDisplayVideo;
 
+		/// <summary>Seconds from auto-caching on to the first ads, and from a shown ad's close to the next one.</summary>
+		private const float FirstLoadSeconds = 0.5f, NextLoadSeconds = 3f;
+
 		private static bool autoCacheAds;
+		private static bool interstitialLoaded, rewardedVideoLoaded;
 
 		/// <summary>The ad on screen, null when none shows.</summary>
 		private static ShownAd showing;
@@ -76,6 +81,11 @@ namespace ChartboostSDK
 
 		public static void setAutoCacheAds(bool autoCacheAds)
 		{
+			if (autoCacheAds && !Chartboost.autoCacheAds)
+			{
+				load(false, FirstLoadSeconds);
+				load(true, FirstLoadSeconds);
+			}
 			Chartboost.autoCacheAds = autoCacheAds;
 		}
 
@@ -89,12 +99,12 @@ namespace ChartboostSDK
 
 		public static bool hasInterstitial(CBLocation location)
 		{
-			return autoCacheAds;
+			return interstitialLoaded;
 		}
 
 		public static bool hasRewardedVideo(CBLocation location)
 		{
-			return autoCacheAds;
+			return rewardedVideoLoaded;
 		}
 
 		public static bool isImpressionVisible()
@@ -115,7 +125,7 @@ namespace ChartboostSDK
 		private static void show(CBLocation location, bool rewarded)
 		{
 			string kind = rewarded ? "rewarded video" : "interstitial";
-			if (!autoCacheAds || showing != null)
+			if (!(rewarded ? rewardedVideoLoaded : interstitialLoaded) || showing != null)
 			{
 				Engine.Print("[Chartboost] no " + kind + " at " + location);
 				Action<CBLocation, CBImpressionError> failed = rewarded ? didFailToLoadRewardedVideo : didFailToLoadInterstitial;
@@ -135,6 +145,8 @@ namespace ChartboostSDK
 					}
 				}
 			}
+			if (rewarded) rewardedVideoLoaded = false;
+			else interstitialLoaded = false;
 			ShownAd ad = new ShownAd { location = location, rewarded = rewarded };
 			showing = ad;
 			if (rewarded && willDisplayVideo != null) willDisplayVideo(location);
@@ -154,6 +166,17 @@ namespace ChartboostSDK
 			Engine.Print("[Chartboost] " + (ad.rewarded ? "rewarded video" : "interstitial") + " at " + ad.location + " closed");
 			Action<CBLocation> closed = ad.rewarded ? didCloseRewardedVideo : didCloseInterstitial;
 			if (closed != null) closed(ad.location);
+			if (autoCacheAds) load(ad.rewarded, NextLoadSeconds);
+		}
+
+		private static void load(bool rewarded, float seconds)
+		{
+			Engine.Schedule(seconds, () => {
+				if (rewarded) rewardedVideoLoaded = true;
+				else interstitialLoaded = true;
+				Action<CBLocation> cached = rewarded ? didCacheRewardedVideo : didCacheInterstitial;
+				if (cached != null) cached(CBLocation.Default);
+			});
 		}
 
 		/// <summary>Closes the showing ad (without its reward); false when none shows.</summary>
@@ -176,6 +199,8 @@ namespace ChartboostSDK
 			didCacheInPlay = null; didFailToLoadInPlay = null; didPauseClickForConfirmation = null;
 			willDisplayVideo = null;
 			autoCacheAds = false;
+			interstitialLoaded = false;
+			rewardedVideoLoaded = false;
 			showing = null;
 		}
 	}

@@ -1,17 +1,16 @@
 // Stands in for the OneSignal push SDK, as MobileManager calls it: Init keeps the handler, and the typed
 // `push MESSAGE` (SdkConsole.Push) opens a notification with it.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class OneSignal
 {
-	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
+	private static Action<string, Dictionary<string, object>, bool> notificationHandler;
 
-	private static NotificationReceived notificationHandler;
-
-	public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate, bool autoRegister)
+	public static void Init(string appId, string googleProjectNumber, Action<string, Dictionary<string, object>, bool> handler, bool register)
 	{
-		notificationHandler = inNotificationDelegate;
+		notificationHandler = handler;
 		Engine.Print("[OneSignal] init app id " + appId + (googleProjectNumber != null ? ", project " + googleProjectNumber : ""));
 	}
 

@@ -1,5 +1,6 @@
-// Stands in for the Unity Ads SDK (UnityEngine.Advertisements), as UnityAdsManager calls it:
-// supported on Android and iPhone, ready once initialised with a game id, and a shown video ends Finished.
+// Stands in for the Unity Ads SDK (UnityEngine.Advertisements), as UnityAdsManager calls it: supported on
+// Android and iPhone. Once initialised with a game id, a video loads after half a second; a shown video ends
+// Finished and is used up, so IsReady is false until the next has loaded, 3 s of game time later.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,7 +14,10 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		private static bool initialized;
+		/// <summary>Seconds from Initialize to the first video, and from a shown video to the next one.</summary>
+		private const float FirstLoadSeconds = 0.5f, NextLoadSeconds = 3f;
+
+		private static bool ready;
 
 		public static bool isSupported
 		{
@@ -22,24 +26,27 @@ namespace UnityEngine.Advertisements
 
 		public static void Initialize(string appId, bool testMode)
 		{
-			initialized = !string.IsNullOrEmpty(appId);
+			bool initialized = !string.IsNullOrEmpty(appId);
 			Engine.Print("[UnityAds] initialize game id " + appId + (testMode ? " (test mode)" : "") + (initialized ? "" : ": no id, no ads"));
+			if (initialized) Engine.Schedule(FirstLoadSeconds, () => ready = true);
 		}
 
 		public static bool IsReady()
 		{
-			return initialized;
+			return ready;
 		}
 
 		public static void Show(string placementId, ShowOptions options)
 		{
+			ready = false;
 			Engine.Print("[UnityAds] show video at " + (placementId ?? "default placement"));
+			Engine.Schedule(NextLoadSeconds, () => ready = true);
 			options.resultCallback(ShowResult.Finished);
 		}
 
 		internal static void ResetState()
 		{
-			initialized = false;
+			ready = false;
 		}
 	}
 }

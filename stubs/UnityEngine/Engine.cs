@@ -525,7 +525,7 @@ namespace UnityEngine
 					case "enter": Physics(Named(words[1]), "OnTriggerEnter", Named(words[2]).GetComponent<Collider>()); break;
 					case "exit": Physics(Named(words[1]), "OnTriggerExit", Named(words[2]).GetComponent<Collider>()); break;
 					case "answer":
-						if (!SdkConsole.Answer(rest)) Print("no dialog is open");
+						if (!SdkConsole.Answer(rest)) Print(SdkConsole.OpenDialog == null ? "no dialog is open" : "'" + rest + "' is not an answer of the open dialog");
 						break;
 					case "push":
 						if (!SdkConsole.Push(rest)) Print("push notifications are not set up");
