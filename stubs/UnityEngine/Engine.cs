@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -129,7 +130,11 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.LogException(e.InnerException);
+				// The trace ends at the message, as Unity calls it natively: the reflection frames below it differ
+				// between the first calls and later ones, and a repeated error must keep the same trace.
+				StackFrame[] frames = new StackTrace(e.InnerException, true).GetFrames();
+				int message = Array.FindIndex(frames, f => f.GetMethod() == m);
+				Debug.LogException(e.InnerException, new StackTrace(frames.Take(message + 1)).ToString().TrimEnd());
 			}
 			return true;
 		}

@@ -81,12 +81,10 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write(message, LogType.Warning, "[Warning] ", ""); }
 		public static void LogError(object message) { Write(message, LogType.Error, "[Error] ", ""); }
 
-		public static void LogException(Exception exception)
+		public static void LogException(Exception exception) { LogException(exception, exception.StackTrace ?? ""); }
+
+		internal static void LogException(Exception exception, string stackTrace)
 		{
-			// Engine.Send calls a message by reflection where Unity calls it natively; the reflection frames
-			// differ between the first calls and later ones, so they are left out and a repeat has the same trace.
-			string stackTrace = string.Join("\n", (exception.StackTrace ?? "").Split('\n')
-				.TakeWhile(line => !line.TrimStart().StartsWith("at System.Reflection.") && !line.TrimStart().StartsWith("at InvokeStub_")));
 			Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, "[Exception] ", stackTrace);
 			// The innermost frame, as Unity's console shows where it was thrown.
 			if (stackTrace.Length > 0) Engine.Print("  " + stackTrace.Split('\n')[0].Trim());
