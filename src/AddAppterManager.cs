@@ -195,7 +195,8 @@ public class AddAppterManager : PersistentLocalSingleton<AddAppterManager>, AdPr
 
     public void hideBanner()
     {
-        if (hasBanner())
+        // Also reaches a banner whose reload is pending, so its show is cancelled.
+        if (bannerPlacement != null)
             bannerPlacement.hidePlacement();
     }
 
@@ -348,11 +349,12 @@ public class AddAppterManager : PersistentLocalSingleton<AddAppterManager>, AdPr
         {
             // Only banners can be hidden here. Clearing onLoaded also cancels a show that was
             // waiting for an ad.
+            if (isBanner)
+                onLoaded = null;
             if (isShowing && isBanner)
             {
                 isShowing = false;
                 AATKitBinding.RemovePlacementFromView(placementName);
-                onLoaded = null;
             }
         }
 

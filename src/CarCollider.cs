@@ -26,12 +26,12 @@ public class CarCollider : MonoBehaviour {
                 // are not penalised.
                 if(!(contact.thisCollider is WheelCollider) && !contact.otherCollider.isTrigger && contact.otherCollider.gameObject.GetComponent<FrailPackage>() == null && velocity > MIN_VELOCITY_VALUE){
                     GameHud.Instance.onPlayerCollision();
+                    // Disables this component for 3.5 seconds, and the enabled check above then
+                    // drops repeated hits from the same crash.
+                    StartCoroutine(Wait());
                 }
             }
         }
-        // Runs after every collision, even an ignored one. It disables this component for 3.5
-        // seconds, and the enabled check above then drops repeated hits from the same crash.
-        StartCoroutine(Wait());
 	}
 
     private IEnumerator Wait(){

@@ -118,8 +118,8 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 	}
 
 	/// <summary>
-	/// Adds three one-shot handlers for complete, close and failed-load. Each removes only itself,
-	/// so the ones that do not fire stay attached.
+	/// Adds three one-shot handlers for complete, close and failed-load. Each removes itself, and a
+	/// close or failed load also removes the complete handler, so a skipped video pays nothing later.
 	/// </summary>
 	public void showVideo(System.Action onRewardAction){
 		System.Action<ChartboostSDK.CBLocation, int> onFinishedLocal = null;
@@ -141,7 +141,7 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 		
 		onSkippedLocal = (location) => {
 			ChartboostSDK.Chartboost.didCloseRewardedVideo -= onSkippedLocal;
-			
+			ChartboostSDK.Chartboost.didCompleteRewardedVideo -= onFinishedLocal;
 		};
 		ChartboostSDK.Chartboost.didCloseRewardedVideo += onSkippedLocal;
 
@@ -149,7 +149,7 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 		
 		onFailedLocal = (location,error) => {
 			ChartboostSDK.Chartboost.didFailToLoadRewardedVideo -= onFailedLocal;
-			
+			ChartboostSDK.Chartboost.didCompleteRewardedVideo -= onFinishedLocal;
 		};
 		ChartboostSDK.Chartboost.didFailToLoadRewardedVideo += onFailedLocal;
 

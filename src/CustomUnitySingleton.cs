@@ -60,6 +60,9 @@ public abstract class CustomUnitySingleton<T> : MonoBehaviour where T : Componen
 
     private void OnDestroy()
     {
+        // A duplicate destroyed in Awake leaves the instance in place.
+        if (_instance != this)
+            return;
         _instance = null;
         hasInstance = false;
     }

@@ -107,10 +107,9 @@ public class DataManager : BaseDataManager{
                     if(isLevelActive(i,j)){
                         currentPack = i;
                         currentLevel = j;
-                        break;
+                        return;
                     }
                 }
-                break;
             }
         }
     }

@@ -183,8 +183,7 @@ public static class GoogleSpreadsheetUtils
     }
 
     /// <summary>
-    /// The ref array is replaced before filling, so a failing int.Parse leaves a partly filled
-    /// array whose later entries are null.
+    /// The ref array is replaced only when every row parses, as the store packs are.
     /// </summary>
     public static void parseLocalPrices(ref LocalDataObject.LocalItemsSettings.ItemPrices[] array, string arrayData)
     {
@@ -195,16 +194,17 @@ public static class GoogleSpreadsheetUtils
                 arrayData = "{\"container\":" + arrayData + "}";
                 ContainerDataCollection dataCollection = new ContainerDataCollection();
                 JsonConvert.PopulateObject(arrayData, dataCollection); // provide the object you need to contain the serialized messages
-                array = new LocalDataObject.LocalItemsSettings.ItemPrices[dataCollection.container.Length];
+                LocalDataObject.LocalItemsSettings.ItemPrices[] prices = new LocalDataObject.LocalItemsSettings.ItemPrices[dataCollection.container.Length];
                 for (int i = 0; i < dataCollection.container.Length; i++)
                 {
-                    array[i] = new LocalDataObject.LocalItemsSettings.ItemPrices()
+                    prices[i] = new LocalDataObject.LocalItemsSettings.ItemPrices()
                     {
                         name = dataCollection.container[i].key,
                         priceCoins = int.Parse(dataCollection.container[i].value1),
                         priceDiamonds = int.Parse(dataCollection.container[i].value2)
                     };
                 }
+                array = prices;
             }
             catch
             {
@@ -280,10 +280,9 @@ public static class GoogleSpreadsheetUtils
                     {
                         foreach (string key in list.Keys)
                         {
-                            if (key != "Key")
+                            // A row with no "Key", or a column not in row 0, is skipped.
+                            if (key != "Key" && list.ContainsKey("Key") && dictionary.ContainsKey(key))
                             {
-                                // Throws when a row has no "Key" or a column not in row 0, which
-                                // ends the parsing.
                                 dictionary[key][list["Key"]] = list[key];
                             }
                         }
@@ -310,8 +309,7 @@ public static class GoogleSpreadsheetUtils
         Action<GetDataResult> endAction)
     {
         GetDataResult result = new GetDataResult();
-        // Values are concatenated without URL escaping.
-        string connectionString = webServiceUrl + "?ssid=" + spreadsheetId + "&sheet=" + worksheetName + "&pass=" + spreadsheetPass + "&action=GetData";
+        string connectionString = webServiceUrl + "?ssid=" + Uri.EscapeDataString(spreadsheetId) + "&sheet=" + Uri.EscapeDataString(worksheetName) + "&pass=" + Uri.EscapeDataString(spreadsheetPass) + "&action=GetData";
         
         if (Application.isPlaying)
         {
@@ -346,9 +344,9 @@ public static class GoogleSpreadsheetUtils
         
         while (!www.isDone)
         {
-            elapsedTime += Time.deltaTime;
-            // The wait time is counted in frame time, so a paused or zero timeScale game never
-            // times out; the request is not disposed.
+            elapsedTime += Time.unscaledDeltaTime;
+            // The wait time is counted in unscaled time, so a paused game still times out; the
+            // request is not disposed.
             if (elapsedTime >= maxWaitTime)
             {
                 Debug.Log("Max wait time reached, connection aborted.");
@@ -361,10 +359,10 @@ public static class GoogleSpreadsheetUtils
         if (checkLoadedWWW(result, www, elapsedTime))
         {
             // A success caches the response at indexString. On failure the cached list is used, if
-            // it is non-empty, and the LocalDataManager strings otherwise.
+            // it holds indexString, and the LocalDataManager strings otherwise.
             Utils.AddAt(DataManager.Instance.persistentObject.localDataStrings, indexString, result.responseString);
         }
-        else if (DataManager.Instance.persistentObject.localDataStrings != null && DataManager.Instance.persistentObject.localDataStrings.Count > 0)
+        else if (DataManager.Instance.persistentObject.localDataStrings != null && DataManager.Instance.persistentObject.localDataStrings.Count > indexString)
         {
             result.responseString = DataManager.Instance.persistentObject.localDataStrings[indexString];
         }
@@ -414,8 +412,8 @@ public static class GoogleSpreadsheetUtils
                 else if (!checkLoadedWWW(result, loadQueue[i], 0f))
                 {
                     loadQueue.RemoveAt(i);
-                    // After removing a failed request the scan restarts on the next frame, but
-                    // isLoading stays false, so the loop ends and requests still queued are left.
+                    // After removing a failed request the scan restarts on the next frame.
+                    isLoading = true;
                     break;
                 }
                 loadQueue.RemoveAt(i);

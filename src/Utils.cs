@@ -306,18 +306,19 @@ public static class Utils
 		Debug.Log(content);
     }
 
-	public static string ToStringR(this System.Object mObject)
+	public static string ToStringR(this System.Object mObject, List<Type> listing = null)
 	{
 		if (mObject == null)
 		{
 			return "NULL";
 		}
-		// Primitives, strings and other simple types print directly. Other objects list their
-		// properties, recursing into each value.
-		if (Type.GetTypeCode(mObject.GetType()) != TypeCode.Object)
+		// Primitives, strings and other simple types print directly, and so does a type already
+		// being listed further up. Other objects list their properties, recursing into each value.
+		if (Type.GetTypeCode(mObject.GetType()) != TypeCode.Object || listing != null && listing.Contains(mObject.GetType()))
 		{
 			return mObject.ToString();
 		}
+		listing = new List<Type>(listing ?? new List<Type>()) { mObject.GetType() };
 		
 		string result = "Object["+mObject.GetType()+"]{";
 		System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(mObject);      
@@ -325,7 +326,7 @@ public static class Utils
 		{              
 			string name = property.Name;           
 			object value = property.GetValue(mObject);
-			result += name + ":" + value.ToStringR() + ",";
+			result += name + ":" + value.ToStringR(listing) + ",";
 		}
 		result += "}";
 		

@@ -68,6 +68,12 @@ public class JobTests : GameTest
 		Assert.Equal("Spielen", settings.localizationStrings["de"]["play"]);
 		Assert.Equal(new[] { 2, 2 }, Ads.adIndexMax);
 		Assert.Contains("[UnityAds] initialize game id 0000000", Output());
+		Assert.Empty(GoogleSpreadsheetUtils.loadQueue); // each failed request is taken off the queue
+
+		Data.persistentObject.localDataStrings = new List<string> { CustomUnitySingletonPersistent<LocalDataManager>.Instance.localDataStrings[0] };
+		Run("quit"); // a save that cached the first sheet alone: the others come from the shipped copy
+		ToTitle();
+		Assert.Equal("Spielen", CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.localizationStrings["de"]["play"]);
 	}
 
 	[Fact] // job 3

@@ -75,6 +75,9 @@ public class RuleTests : GameTest
 		Assert.True(Find<LevelButton>("Level0").free[0].activeSelf);
 		Run("click Level0", "wait 1");
 		Assert.True(Active("GarageScreen"));
+		Save.unlockLevels[3] = true; // the furthest open level is in the first pack
+		Data.setLastLevel();
+		Assert.Equal(new[] { 0, 3 }, new[] { Data.currentPack, Data.currentLevel });
 	}
 
 	// ------------------------------------------------------------ GameHud and LevelClass
@@ -179,6 +182,10 @@ public class RuleTests : GameTest
 		Assert.DoesNotContain("shows", Output());
 		Run("wait 0.1"); // the show waits for the reloaded ad
 		Assert.Contains("banner BannerPlacement shows", Output());
+		adder.SendMessage("OnShowingEmpty", "BannerPlacement");
+		GlobalAdManager.Instance.hideBanner(); // hidden while the reload is pending
+		Run("wait 0.1");
+		Assert.DoesNotContain("shows", Output());
 	}
 
 	[Fact]
@@ -196,12 +203,19 @@ public class RuleTests : GameTest
 		Assert.Equal(3, Count("ec=AdComplete_Video&ea=Placement"));
 		Assert.Equal(11, Save.diamonds);
 		Assert.Equal(1, Find<ItemButtonStore>("StoreItem0").icon.index); // the next videos have loaded
+
+		int paid = 0;
+		ChartboostCustomManager.Instance.showVideo(() => paid++);
+		Run("key Escape", "wait 3.5"); // the player backs out of the video, and the next loads
+		ChartboostCustomManager.Instance.showVideo(() => paid += 10);
+		Run("wait 1.1");
+		Assert.Equal(10, paid); // the skipped video pays nothing
 	}
 
 	// ------------------------------------------------------------ settings parsers
 
 	[Fact]
-	public void ParsersKeepGoodRowsAndStopAtABadOne()
+	public void ParsersKeepGoodRowsAndStopAtOrSkipABadOne()
 	{
 		LocalDataObject data = new LocalDataObject();
 		GoogleSpreadsheetUtils.parseGeneralSettings(data, "[{\"key\":\"appName\",\"value\":\"A\"},{\"key\":\"gameUpdateLevel\",\"value\":\"2\"},{\"key\":\"noSuchField\",\"value\":\"x\"}]");
@@ -218,10 +232,11 @@ public class RuleTests : GameTest
 		GoogleSpreadsheetUtils.parseStoreSettings(data.storeSettings, "[{\"key\":\"startDiamonds\",\"value1\":\"9\"},{\"key\":\"diamondPacks\",\"value1\":\"0\",\"value2\":\"x\"}]");
 		Assert.Equal(9, data.storeSettings.startDiamonds);
 		Assert.Equal(60, Assert.Single(data.storeSettings.diamondPacks).value); // the packs are kept whole
+		LocalDataObject.LocalItemsSettings.ItemPrices[] prices = data.localItemsSettings.carSkinsPrices;
 		GoogleSpreadsheetUtils.parseLocalPrices(ref data.localItemsSettings.carSkinsPrices, "[{\"key\":\"Car01\",\"value1\":\"1\",\"value2\":\"2\"},{\"key\":\"Car02\",\"value1\":\"x\",\"value2\":\"3\"},{\"key\":\"Car03\",\"value1\":\"4\",\"value2\":\"5\"}]");
-		Assert.Equal(new[] { "Car01", null, null }, data.localItemsSettings.carSkinsPrices.Select(p => p == null ? null : p.name));
+		Assert.Same(prices, data.localItemsSettings.carSkinsPrices); // the prices are kept whole
 		GoogleSpreadsheetUtils.parseArrayDataToDictionary(data.localizationStrings, "[{\"Key\":\"Key\",\"en\":\"en\"},{\"Key\":\"a\",\"en\":\"A\"},{\"Key\":\"b\",\"fr\":\"B\"},{\"Key\":\"c\",\"en\":\"C\"}]");
-		Assert.Equal(new Dictionary<string, string> { { "a", "A" } }, data.localizationStrings["en"]);
+		Assert.Equal(new Dictionary<string, string> { { "a", "A" }, { "c", "C" } }, data.localizationStrings["en"]); // the "fr" cell, a column not in row 0, is skipped
 	}
 
 	// ------------------------------------------------------------ mobile, store, sound, analytics
@@ -304,6 +319,8 @@ public class RuleTests : GameTest
 		thrower.AddComponent<Thrower>();
 		Run("wait " + 5 * Engine.FrameStep); // the same exception in five frames' Update
 		UnityEngine.Object.Destroy(thrower);
+		Utils.log(Vector3.one, thrower); // properties that return their own type or refer back
+		Assert.Contains("Object[UnityEngine.Vector3]{", Output());
 		string[] errors = Hits().Where(h => h.Contains("t=exception")).ToArray();
 		Assert.Equal(5, errors.Length);
 		Assert.Contains("exd=%28Error%29boom", errors[2]);

@@ -54,6 +54,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
@@ -61,6 +62,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			deltaTime = 0;
+			unscaledDeltaTime = 0;
 			time = 0;
 			frameCount = 0;
 			timeScale = 1f;
@@ -69,6 +71,7 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			frameCount++;
+			unscaledDeltaTime = Engine.FrameStep;
 			deltaTime = Engine.FrameStep * timeScale;
 			time += deltaTime;
 		}
