@@ -346,11 +346,12 @@ public static class GoogleSpreadsheetUtils
         {
             elapsedTime += Time.unscaledDeltaTime;
             // The wait time is counted in unscaled time, so a paused game still times out; the
-            // request is not disposed.
+            // request leaves the queue, so onEndLoad does not wait for it, but is not disposed.
             if (elapsedTime >= maxWaitTime)
             {
                 Debug.Log("Max wait time reached, connection aborted.");
                 result.status = GetDataResult.EndStatus.ERROR;
+                loadQueue.Remove(www);
                 break;
             }
             yield return null;
