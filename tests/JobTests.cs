@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of JOBS.md, driven by the typed commands as a player would.</summary>
+/// <summary>One test for each thing the game does for a player, driven by the typed commands as a player would.</summary>
 public class JobTests : GameTest
 {
 	static string Label(string name) { return Find<Text>(name).text; }
@@ -21,7 +21,7 @@ public class JobTests : GameTest
 		for (int i = 0; i < times; i++) Run("collide Car0 Wall 5", "wait 4");
 	}
 
-	[Fact] // job 1
+	[Fact]
 	public void StartPlaysThePreloaderAndLoadsGameSceneOnceKeepingTheManagers()
 	{
 		Start();
@@ -51,7 +51,7 @@ public class JobTests : GameTest
 			Assert.Single(output.Split('\n'), l => l.Contains(once));
 	}
 
-	[Fact] // job 2
+	[Fact]
 	public void TheShippedSettingsAreParsedAndStartTheWaitingManagers()
 	{
 		ToTitle();
@@ -76,7 +76,7 @@ public class JobTests : GameTest
 		Assert.Equal("Spielen", CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.localizationStrings["de"]["play"]);
 	}
 
-	[Fact] // job 3
+	[Fact]
 	public void ProgressIsSavedOnQuitAndResetClearsIt()
 	{
 		ToTitle();
@@ -101,7 +101,7 @@ public class JobTests : GameTest
 		Assert.False(Data.persistentObject.boughtCars[1]);
 	}
 
-	[Fact] // job 4
+	[Fact]
 	public void LevelSelectShowsTheOpenPacksAndTheLevelsWithLocksAndStars()
 	{
 		ToTitle();
@@ -133,7 +133,7 @@ public class JobTests : GameTest
 		Assert.False(Active("Levels"));
 	}
 
-	[Fact] // job 5
+	[Fact]
 	public void ALockedLevelOpensAfterAVideo()
 	{
 		ToTitle();
@@ -148,7 +148,7 @@ public class JobTests : GameTest
 		Assert.Equal(1, Data.currentLevel);
 	}
 
-	[Fact] // job 6
+	[Fact]
 	public void TheGarageBrowsesBuysAndPlaysTheCarsAndTurnsThem()
 	{
 		ToTitle();
@@ -189,7 +189,7 @@ public class JobTests : GameTest
 		Assert.False(Active("Car0"));
 	}
 
-	[Fact] // job 7
+	[Fact]
 	public void PlayingALevelToTheSpotWinsAndStoresTheStars()
 	{
 		ToTitle();
@@ -212,7 +212,7 @@ public class JobTests : GameTest
 		Assert.True(Data.persistentObject.unlockLevels[1]);
 	}
 
-	[Fact] // job 8
+	[Fact]
 	public void HitsCostHeartsAndTheContinuePromptContinuesOrFails()
 	{
 		ToTitle();
@@ -240,7 +240,7 @@ public class JobTests : GameTest
 		Assert.Equal("Time over!", Label("FailTitle"));
 	}
 
-	[Fact] // job 9
+	[Fact]
 	public void AfterTheNinthLevelTheNextPackFollowsInterstitialsAreCountedAndTheLastLevelEndsTheGame()
 	{
 		ToTitle();
@@ -261,7 +261,7 @@ public class JobTests : GameTest
 		Assert.False(Active("ContinueButton"));
 	}
 
-	[Fact] // job 10
+	[Fact]
 	public void TheStoreListsThePacksAndTellsOfAFailedPurchase()
 	{
 		ToTitle();
@@ -278,7 +278,7 @@ public class JobTests : GameTest
 		Assert.Equal("7", Label("DiamondsLabel"));
 	}
 
-	[Fact] // job 11
+	[Fact]
 	public void AdsGoToTheFirstProviderWithOneAndChartboostPausesTheMusic()
 	{
 		ToTitle();
@@ -307,7 +307,7 @@ public class JobTests : GameTest
 		Assert.True(Hit("ec=AdEmpty_Banner", "el=editor"));
 	}
 
-	[Fact] // job 12
+	[Fact]
 	public void SoundButtonsSetTheSavedVolumes()
 	{
 		ToTitle();
@@ -329,7 +329,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Audio] Music volume 1", Output());
 	}
 
-	[Fact] // job 13
+	[Fact]
 	public void AnalyticsKeepsTheClientIdAndRecordsScreensAndEvents()
 	{
 		ToTitle();
@@ -354,7 +354,7 @@ public class JobTests : GameTest
 		Assert.Equal(systemInfo, Hits().Count(h => h.Contains("System%20Info")));
 	}
 
-	[Fact] // job 14
+	[Fact]
 	public void SocialButtonsLikeThePageAndShareAndTheLoginIsKept()
 	{
 		ToTitle();
@@ -373,7 +373,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Application] OpenURL http://facebook.com/", Output());
 	}
 
-	[Fact] // job 15
+	[Fact]
 	public void PushesAreCountedTheRatePopUpFollowsScreenChangesAndEscapeAsksBeforeClosing()
 	{
 		ToTitle();
@@ -399,7 +399,7 @@ public class JobTests : GameTest
 		Assert.True(Engine.HasQuit);
 	}
 
-	[Fact] // job 16
+	[Fact]
 	public void MoreGamesCobrandAndUrlButtonsOpenTheirLinks()
 	{
 		ToTitle();
@@ -419,7 +419,7 @@ public class JobTests : GameTest
 		Assert.Contains("utm_content=cobrand|TitleScreen", output);
 	}
 
-	[Fact] // job 17
+	[Fact]
 	public void TheWorldPiecesDoTheirParts()
 	{
 		ToTitle();
@@ -456,7 +456,7 @@ public class JobTests : GameTest
 		Assert.Equal(0f, Find<EllipsoidParticleEmitter>("JetEngine").minSize);
 	}
 
-	[Fact] // job 18
+	[Fact]
 	public void TheDebugSceneChangesCarsShowsAVideoAndGoesToTheCity()
 	{
 		Start("Debug");

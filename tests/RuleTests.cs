@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on (issue 6, point 2): their edges, each path once.</summary>
+/// <summary>The rules the game rests on: their edges, each path once.</summary>
 public class RuleTests : GameTest
 {
 	static PersistentObjectData Save { get { return Data.persistentObject; } }
