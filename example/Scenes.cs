@@ -184,13 +184,13 @@ public static class Scenes
 		Button("LevelSelectButton", title, () => ui.goToPanel(ui.levelSelect));
 		Button("StoreButton", title, () => ui.goToPanel(ui.storePanel));
 		Button("MoreGamesButton", title).AddComponent<MoreGamesButton>().zone = MoreGamesButton.mZones.titleScreen;
-		Button("CobrandButton", title, () => CustomUnitySingletonPersistent<WebManager>.Instance.cobrandClick());
+		Button("CobrandButton", title, () => WebManager.Instance.cobrandClick());
 		Button("LikeButton", title, () => Persistent<SocialManager>().likePage());
 		Button("TwitterButton", title, () => Persistent<SocialManager>().shareOnTwitter());
-		Button("MusicOnButton", title, () => CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled = true);
-		Button("MusicOffButton", title, () => CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled = false);
-		Button("SoundOnButton", title, () => CustomUnitySingletonPersistent<SoundManager>.Instance.soundEnabled = true);
-		Button("SoundOffButton", title, () => CustomUnitySingletonPersistent<SoundManager>.Instance.soundEnabled = false);
+		Button("MusicOnButton", title, () => SoundManager.Instance.musicEnabled = true);
+		Button("MusicOffButton", title, () => SoundManager.Instance.musicEnabled = false);
+		Button("SoundOnButton", title, () => SoundManager.Instance.soundEnabled = true);
+		Button("SoundOffButton", title, () => SoundManager.Instance.soundEnabled = false);
 		Button("ResetProgressButton", title, hud.resetProgress);
 		CurrencyPanel currency = Make<CurrencyPanel>("CurrencyPanel", title);
 		currency.coinsLabel = Label("DiamondsLabel", currency.gameObject);

@@ -266,8 +266,8 @@ public class AddAppterManager : PersistentLocalSingleton<AddAppterManager>, AdPr
 
 
             // The IndexOf check keeps the same object from being added twice.
-            if (PersistentLocalSingleton<AddAppterManager>.Instance.placements.IndexOf(this) == -1)
-                PersistentLocalSingleton<AddAppterManager>.Instance.placements.Add(this);
+            if (AddAppterManager.Instance.placements.IndexOf(this) == -1)
+                AddAppterManager.Instance.placements.Add(this);
         }
 
         /// <summary>

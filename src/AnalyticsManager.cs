@@ -14,7 +14,7 @@ public class AnalyticsManager : CustomUnitySingletonPersistent<AnalyticsManager>
 	{
 		foreach(KeyValuePair<string, object> entry in data)
 		{
-			PersistentLocalSingleton<SeltetorGoogleAnalytics>.Instance.sendEventHit(eventName, entry.Key, entry.Value.ToString(), entry.Value is int ? (int)entry.Value : -1);
+			SeltetorGoogleAnalytics.Instance.sendEventHit(eventName, entry.Key, entry.Value.ToString(), entry.Value is int ? (int)entry.Value : -1);
 		}
 	}
 
@@ -40,6 +40,6 @@ public class AnalyticsManager : CustomUnitySingletonPersistent<AnalyticsManager>
 	/// </summary>
 	public void Transaction(string productId, decimal amount, string currency, string receipt, string signature)
 	{
-		PersistentLocalSingleton<SeltetorGoogleAnalytics>.Instance.sendTransactionHit(receipt ?? signature ?? productId, productId, (double)amount, 0, 0, currency);
+		SeltetorGoogleAnalytics.Instance.sendTransactionHit(receipt ?? signature ?? productId, productId, (double)amount, 0, 0, currency);
 	}
 }

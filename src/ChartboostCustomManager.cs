@@ -168,14 +168,14 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 		{
 			print("ads!!!");
 			hadImpressionVisible = true;
-			CustomUnitySingletonPersistent<SoundManager>.Instance.pauseAllMusic();
+			SoundManager.Instance.pauseAllMusic();
 		}
 		
 		if( !ChartboostSDK.Chartboost.isImpressionVisible() && hadImpressionVisible )
 		{
 			print("exit ads!!!");
 			hadImpressionVisible = false;
-			CustomUnitySingletonPersistent<SoundManager>.Instance.restoreMusic();
+			SoundManager.Instance.restoreMusic();
 			
 		}
 	}

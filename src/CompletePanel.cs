@@ -11,20 +11,20 @@ public class CompletePanel : BaseUIButtonScript {
 	void OnEnable()
 	{
 		// With no level set, the panel returns before touching any label or button.
-		if(CustomUnitySingleton<GameHud>.Instance.currentLevel == null)
+		if(GameHud.Instance.currentLevel == null)
 			return;
 
 		if(DataManager.Instance.isLastLevel == false)
 		{
-			timeTargetLabel.text = "Target Time " + UtilParking.FormatSeconds(CustomUnitySingleton<GameHud>.Instance.currentLevel.timeLevel[0]);
-			timeMissionLabel.text = "Mission Time " + UtilParking.FormatSeconds(CustomUnitySingleton<GameHud>.Instance.levelTime);
+			timeTargetLabel.text = "Target Time " + UtilParking.FormatSeconds(GameHud.Instance.currentLevel.timeLevel[0]);
+			timeMissionLabel.text = "Mission Time " + UtilParking.FormatSeconds(GameHud.Instance.levelTime);
 
 			for(int i = 0; i < tweenStars.Length; i++)
 			{
 				// Each star starts at zero scale so its tween grows from nothing. Only the first
 				// finalStars stars are shown.
 				tweenStars[i].transform.localScale = Vector3.zero;
-				Utils.setActiveTween(tweenStars[i], i < CustomUnitySingleton<GameHud>.Instance.finalStars, true);
+				Utils.setActiveTween(tweenStars[i], i < GameHud.Instance.finalStars, true);
 			}
 		}
 

@@ -6,7 +6,7 @@ public class CurrencyPanel : MonoBehaviour {
 
     void Update () {
         // Waits until local data has loaded, since the diamond count is read from persisted data.
-        if (CustomUnitySingletonPersistent<LocalDataManager>.Instance.isDataLoaded)
+        if (LocalDataManager.Instance.isDataLoaded)
         {
             coinsLabel.text = DataManager.Instance.persistentObject.diamonds.ToString();
         }

@@ -27,7 +27,7 @@ public class DataManager : BaseDataManager{
         get{
             // Two packs are always open, plus one per gameUpdateLevel, capped at globalMaxPacks. A
             // gameUpdateLevel of 1 gives 3 packs and 27 levels.
-            return Mathf.Clamp(2 + CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.gameUpdateLevel,0,globalMaxPacks);
+            return Mathf.Clamp(2 + LocalDataManager.Instance.localData.gameUpdateLevel,0,globalMaxPacks);
         }
     }
     public int totalLevels{

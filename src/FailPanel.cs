@@ -12,8 +12,8 @@ public class FailPanel : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		timeTargetLabel.text = "Target Time " + UtilParking.FormatSeconds(CustomUnitySingleton<GameHud>.Instance.currentLevel.timeLevel[0]);
+		timeTargetLabel.text = "Target Time " + UtilParking.FormatSeconds(GameHud.Instance.currentLevel.timeLevel[0]);
 		// failReasonIndex must stay within 0 to 3.
-		titleLabel.text = titleStrings[CustomUnitySingleton<GameHud>.Instance.failReasonIndex];
+		titleLabel.text = titleStrings[GameHud.Instance.failReasonIndex];
 	}
 }

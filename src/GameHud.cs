@@ -192,7 +192,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 	public void clickContinueForFree()
 	{
         // The level continues only if showVideoAds invokes this callback.
-        PersistentLocalSingleton<GlobalAdManager>.Instance.showVideoAds(delegate() {
+        GlobalAdManager.Instance.showVideoAds(delegate() {
 			AnalyticsManager.Instance.levelEvent("LevelContinueWithAds");
 			continueLevelFromFail();
 		}, "continue_play");
@@ -260,33 +260,33 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 	{
 		parkingBar.gameObject.SetActive(false);
 		hasGameRestarted = true;
-		UserInterface.Instance.changeScreen(ScreenName.Game, null, delegate() { PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial(1, "game_restart");});
+		UserInterface.Instance.changeScreen(ScreenName.Game, null, delegate() { GlobalAdManager.Instance.showInterstitial(1, "game_restart");});
 	}
 
 	public void clickContinueFromWin()
 	{
 		// The next level is chosen before the screen changes to the garage.
 		DataManager.Instance.setNextLevel();
-		UserInterface.Instance.changeScreen(ScreenName.Garage, null, delegate() { PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial(0, "game_continue");});
+		UserInterface.Instance.changeScreen(ScreenName.Garage, null, delegate() { GlobalAdManager.Instance.showInterstitial(0, "game_continue");});
 	}
 
 	public void levelClick()
 	{
 		currentState = GameHud.ParkingState.Init;
 		hasGameRestarted = true;
-		UserInterface.Instance.changeScreen(ScreenName.Titlescreen, UserInterface.Instance.levelSelect, delegate() { PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial(0, "game_to_level");});
+		UserInterface.Instance.changeScreen(ScreenName.Titlescreen, UserInterface.Instance.levelSelect, delegate() { GlobalAdManager.Instance.showInterstitial(0, "game_to_level");});
 	}
 
 	public void menuClick()
 	{
 		currentState = GameHud.ParkingState.Init;
-		UserInterface.Instance.changeScreen(ScreenName.Titlescreen, null, delegate() { PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial(0, "game_to_menu");});
+		UserInterface.Instance.changeScreen(ScreenName.Titlescreen, null, delegate() { GlobalAdManager.Instance.showInterstitial(0, "game_to_menu");});
 	}
 
 	public void garageClick()
 	{
 		currentState = GameHud.ParkingState.Init;
-		UserInterface.Instance.changeScreen(ScreenName.Garage, null, delegate() { PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial(0, "game_to_garage");});
+		UserInterface.Instance.changeScreen(ScreenName.Garage, null, delegate() { GlobalAdManager.Instance.showInterstitial(0, "game_to_garage");});
 	}
 
 	public void resetProgress()

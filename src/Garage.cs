@@ -45,7 +45,7 @@ public class Garage : CustomUnitySingleton<Garage> {
 
 	int carPrice{
 		get{
-			return CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.localItemsSettings.carSkinsPrices[carIndex].priceDiamonds;
+			return LocalDataManager.Instance.localData.localItemsSettings.carSkinsPrices[carIndex].priceDiamonds;
 		}
 	}
 	
@@ -53,7 +53,7 @@ public class Garage : CustomUnitySingleton<Garage> {
 		get{
 			// The limit is 15 cars plus 2 per gameUpdateLevel, capped at the array length. For
 			// example, level 2 allows 19.
-			return Mathf.Clamp(15 + 2 * CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.gameUpdateLevel, 0, carsArray.Length);
+			return Mathf.Clamp(15 + 2 * LocalDataManager.Instance.localData.gameUpdateLevel, 0, carsArray.Length);
 		}
 	}
 	

@@ -33,8 +33,8 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 		// a restart. Entry order defines what each index means to callers of showInterstitial(int,
 		// string).
 		adIndexMax = new int[] { 
-			CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.showInterstitialAfterContinue,
-			CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.showInterstitialAfterRestart
+			LocalDataManager.Instance.localData.showInterstitialAfterContinue,
+			LocalDataManager.Instance.localData.showInterstitialAfterRestart
 		};
 		adIndexNumber = new int[adIndexMax.Length];
 		System.Array.Clear(adIndexNumber, 0, adIndexNumber.Length);
@@ -62,7 +62,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 			//Check All Providers
 			foreach(GameObject providerObject in adProviderObjects) {
 				if(providerObject.GetComponent<AdProviderInterface>().hasBanner()) {
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdStarted_Banner", new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit("AdStarted_Banner", new Dictionary<string, object>() {
 						{"Placement", adPlacement},
 						{"Alignment", bannerAlignment},
 						{"AdProvider",providerObject.GetComponent<AdProviderInterface>().ToString()}
@@ -75,7 +75,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 				}
 			}
 		} else {
-			CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdEmpty_Banner", new Dictionary<string, object>() {
+			AnalyticsManager.Instance.SendEventHit("AdEmpty_Banner", new Dictionary<string, object>() {
 				{"Placement", adPlacement},
 				{"Alignment", bannerAlignment}
 			});
@@ -110,7 +110,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 				//Check All Providers
 				foreach(GameObject providerObject in adProviderObjects) {
 					if(providerObject.GetComponent<AdProviderInterface>().hasInterstitial()) {
-						CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdStarted_Interstitial", new Dictionary<string, object>() {
+						AnalyticsManager.Instance.SendEventHit("AdStarted_Interstitial", new Dictionary<string, object>() {
 							{"Placement", adPlacement},
 							{"AdProvider",providerObject.GetComponent<AdProviderInterface>().ToString()}
 						});
@@ -121,7 +121,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 					}
 				}
 			}else{
-				CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdEmpty_Interstitial", new Dictionary<string, object>() {
+				AnalyticsManager.Instance.SendEventHit("AdEmpty_Interstitial", new Dictionary<string, object>() {
 					{"Placement", adPlacement}
 				});
 			}
@@ -165,14 +165,14 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 			foreach(GameObject providerObject in adProviderObjects) {
 				if(providerObject.GetComponent<AdProviderInterface>().hasVideo()) {
 					print(" ### Show video " + providerObject.GetComponent<AdProviderInterface>());
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdStarted_Video", new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit("AdStarted_Video", new Dictionary<string, object>() {
 						{"Placement", adPlacement},
 						{"AdProvider",providerObject.GetComponent<AdProviderInterface>().ToString()}
 					});
 					// The callback reports the provider that actually played the video.
 					GameObject currentProvider = providerObject;
 					providerObject.GetComponent<AdProviderInterface>().showVideo(delegate {
-						CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdComplete_Video", new Dictionary<string, object>() {
+						AnalyticsManager.Instance.SendEventHit("AdComplete_Video", new Dictionary<string, object>() {
 							{"Placement", adPlacement},
 							{"AdProvider",currentProvider.GetComponent<AdProviderInterface>().ToString()}
 						});
@@ -185,7 +185,7 @@ public class GlobalAdManager : PersistentLocalSingleton<GlobalAdManager>
 				}
 			}
 		} else {
-			CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("AdEmpty_Video", new Dictionary<string, object>() {
+			AnalyticsManager.Instance.SendEventHit("AdEmpty_Video", new Dictionary<string, object>() {
 				{"Placement", adPlacement}
 			});
 		}

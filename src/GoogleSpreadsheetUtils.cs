@@ -369,7 +369,7 @@ public static class GoogleSpreadsheetUtils
         }
         else
         {
-            result.responseString = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localDataStrings[indexString];
+            result.responseString = LocalDataManager.Instance.localDataStrings[indexString];
         }
         
         endAction(result);

@@ -13,9 +13,9 @@ public class HitContinuePanel : MonoBehaviour
     {
         // Shows the ad button only while a video ad is available; SetActive is called only when
         // the state changes.
-        if (adsButton.activeSelf != PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo())
+        if (adsButton.activeSelf != GlobalAdManager.Instance.hasVideo())
         {
-            adsButton.SetActive(PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo());
+            adsButton.SetActive(GlobalAdManager.Instance.hasVideo());
         }
     }
 

@@ -48,9 +48,9 @@ public class LevelButton : MonoBehaviour
     void Update()
     {
         // The unlock button tracks ad availability each frame and is shown even on free levels.
-        if (PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo() != unlockButton.activeSelf)
+        if (GlobalAdManager.Instance.hasVideo() != unlockButton.activeSelf)
         {
-            unlockButton.SetActive(PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo());
+            unlockButton.SetActive(GlobalAdManager.Instance.hasVideo());
         }
     }
 }

@@ -67,11 +67,11 @@ public class LevelSelect : MonoBehaviour {
         {
             // Free level: stores the selection and opens the garage.
             DataManager.Instance.currentLevel = index;
-            CustomUnitySingleton<UserInterface>.Instance.changeScreen(ScreenName.Garage);
+            UserInterface.Instance.changeScreen(ScreenName.Garage);
         } else 
-        if (PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo())
+        if (GlobalAdManager.Instance.hasVideo())
         {
-            PersistentLocalSingleton<GlobalAdManager>.Instance.showVideoAds(delegate ()
+            GlobalAdManager.Instance.showVideoAds(delegate ()
             {
                 DataManager.Instance.unlockLevel(currentPack, index);
                 // Refreshes only this button, leaving other level buttons as they were.

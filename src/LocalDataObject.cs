@@ -97,13 +97,13 @@ public class LocalDataObject
 		/// </summary>
 		public string coinsPacksName {
 			get {
-				return CustomUnitySingletonPersistent<LocalDataManager>.Instance.bundleId + coinPrefix;
+				return LocalDataManager.Instance.bundleId + coinPrefix;
 			}
 		}
 
 		public string diamondsPacksName {
 			get {
-				return CustomUnitySingletonPersistent<LocalDataManager>.Instance.bundleId + diamondPrefix;
+				return LocalDataManager.Instance.bundleId + diamondPrefix;
 			}
 		}
 

@@ -18,20 +18,20 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
     protected override void CustomAwake() {
         // Editor runs skip the device-side setup below.
         if (Application.isEditor) return;
-        SA_Singleton<ImmersiveMode>.Instance.EnableImmersiveMode();
+        ImmersiveMode.Instance.EnableImmersiveMode();
         // Pending local notifications are dropped at every launch.
-        SA_Singleton<UM_NotificationController>.Instance.CancelAllLocalNotifications();
+        UM_NotificationController.Instance.CancelAllLocalNotifications();
     }
 
 	protected override void CustomStart () {
 		if (Application.isEditor) return;
-        IOSNativeSettings.Instance.AppleId = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.appleId;
+        IOSNativeSettings.Instance.AppleId = LocalDataManager.Instance.localData.appleId;
 		//Remote Notifications Settings
-		if (!string.IsNullOrEmpty(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.pushOneSignalAppID)) {
+		if (!string.IsNullOrEmpty(LocalDataManager.Instance.localData.pushOneSignalAppID)) {
 			// OneSignal starts only with an app id. On Android it also needs a Google project
 			// number, while iOS needs only the app id.
-			if(!string.IsNullOrEmpty(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.googleProjectNumber) || Application.platform == RuntimePlatform.IPhonePlayer) {
-				OneSignal.Init(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.pushOneSignalAppID,Application.platform == RuntimePlatform.Android ? CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.googleProjectNumber : null, HandleNotification, true);
+			if(!string.IsNullOrEmpty(LocalDataManager.Instance.localData.googleProjectNumber) || Application.platform == RuntimePlatform.IPhonePlayer) {
+				OneSignal.Init(LocalDataManager.Instance.localData.pushOneSignalAppID,Application.platform == RuntimePlatform.Android ? LocalDataManager.Instance.localData.googleProjectNumber : null, HandleNotification, true);
 			}
 		}
 	}
@@ -41,7 +41,7 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
 	/// </summary>
 	static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive) {
 		print("The message sent is : " + message);
-		CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("RemoteNotificationClick", new Dictionary<string, object>() {
+		AnalyticsManager.Instance.SendEventHit("RemoteNotificationClick", new Dictionary<string, object>() {
 			{"Message", message}
 		});
 	}
@@ -64,7 +64,7 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
 			// If the Chartboost manager exists and consumes the back press, nothing else happens.
 			// Otherwise the exit confirmation is shown. hasInstance is checked first so no
 			// Chartboost manager is used when none exists.
-			if(PersistentLocalSingleton<ChartboostCustomManager>.hasInstance && PersistentLocalSingleton<ChartboostCustomManager>.Instance.onBackPressed()) {
+			if(ChartboostCustomManager.hasInstance && ChartboostCustomManager.Instance.onBackPressed()) {
 				
 			}else{
 				nativeDialog("Close App","Are you sure you want to exit this app?",null,null,delegate {
@@ -109,8 +109,8 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
 	private void showRatePopUp(string title, string message, System.Action onComplete = null, System.Action onRated = null,
 		System.Action onRemind = null, System.Action onDeclined = null, string textYes = "Rate!", string textLater = "Later", string textNo = "No") {
 		MobileNativeRateUs ratePopUp = new MobileNativeRateUs (title, message,textYes,textLater,textNo);
-		ratePopUp.SetAndroidAppUrl ("market://details?id=" + CustomUnitySingletonPersistent<LocalDataManager>.Instance.bundleId);
-		ratePopUp.SetAppleId (CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.appleId);
+		ratePopUp.SetAndroidAppUrl ("market://details?id=" + LocalDataManager.Instance.bundleId);
+		ratePopUp.SetAppleId (LocalDataManager.Instance.localData.appleId);
 		ratePopUp.OnComplete = delegate(MNDialogResult result) {
 			Debug.Log ("Complete rate Pop Up!");
 			ratePopUp.OnComplete = null;
@@ -137,23 +137,23 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
 	public void rateThisApp() {
 		if (!DataManager.Instance.persistentObject.hasRatedApp) {
 			//Popup rate only certain transitions
-			if(transitionsForRate++ > CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.rateThisAppAfterTransitions) {
+			if(transitionsForRate++ > LocalDataManager.Instance.localData.rateThisAppAfterTransitions) {
 				transitionsForRate = 0;
 				string header="Like this game?";
 				string message="Please rate to support future updates!";
 				showRatePopUp(header, message,null,delegate  {
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
 						{"Response", "rated"}
 					});
 					// Rated and declined both set hasRatedApp, so the popup never returns. Remind
 					// leaves it eligible.
 					DataManager.Instance.persistentObject.hasRatedApp = true;
 				},delegate  {
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
 						{"Response", "remind"}
 					});
 				},delegate  {
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit("RateThisApp",new Dictionary<string, object>() {
 						{"Response", "declined"}
 					});
 					DataManager.Instance.persistentObject.hasRatedApp = true;

@@ -18,16 +18,16 @@ public class MoreGamesButton : BaseUIButtonScript
 		base.OnClick();
 
 		// Index is sent as a string, so 3 becomes "_3".
-		CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("ClickMoreGamesButton", new Dictionary<string, object>{{"Zone", zones[(int)zone]}, {"Index", "_"+index}});
+		AnalyticsManager.Instance.SendEventHit("ClickMoreGamesButton", new Dictionary<string, object>{{"Zone", zones[(int)zone]}, {"Index", "_"+index}});
 		// Mobile opens the cross-promotion panel, while other platforms pass the zone name to
 		// WebManager.
 		if(GameManager.isMobilePlatform)
 		{
-			CustomUnitySingleton<UserInterface>.Instance.goToPanel(CustomUnitySingleton<UserInterface>.Instance.crosspromotionPanel);
+			UserInterface.Instance.goToPanel(UserInterface.Instance.crosspromotionPanel);
 		}
 		else
 		{
-			CustomUnitySingletonPersistent<WebManager>.Instance.moreGamesClick(zones[(int)zone]);
+			WebManager.Instance.moreGamesClick(zones[(int)zone]);
 		}
 	}
 }

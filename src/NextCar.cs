@@ -59,6 +59,6 @@ public class NextCar : MonoBehaviour {
     public void clickStart()
     {
         // The scene is loaded by name, so it has to match a scene included in the build.
-        CustomUnitySingletonPersistent<TransitionManager>.Instance.navigateToScene("MafiaCity");
+        TransitionManager.Instance.navigateToScene("MafiaCity");
     }
 }

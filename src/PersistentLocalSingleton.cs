@@ -40,7 +40,7 @@ public abstract class PersistentLocalSingleton<T> : MonoBehaviour where T : Comp
             CustomAwake();
             // CustomStart waits for local data. It is skipped if the component was disabled before
             // the data arrived.
-            CustomUnitySingletonPersistent<LocalDataManager>.Instance.getLocalData(() => {
+            LocalDataManager.Instance.getLocalData(() => {
                 if (enabled)
                 {
                     CustomStart();

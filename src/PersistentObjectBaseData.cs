@@ -29,10 +29,10 @@ public class PersistentObjectBaseData
     /// </summary>
     public void initialize()
     {
-        CustomUnitySingletonPersistent<LocalDataManager>.Instance.getLocalData(delegate()
+        LocalDataManager.Instance.getLocalData(delegate()
         {
-            coins = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.startCoins;
-            diamonds = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.startDiamonds;
+            coins = LocalDataManager.Instance.localData.storeSettings.startCoins;
+            diamonds = LocalDataManager.Instance.localData.storeSettings.startDiamonds;
         });
     }
 

@@ -18,7 +18,7 @@ public class RotateCameraButton : BaseUIButtonScript, IEventSystemHandler, IBegi
     // Use this for initialization
     void Start()
     {
-        targetTransform = CustomUnitySingleton<Garage>.Instance.carsArray[DataManager.Instance.currentCar].transform;
+        targetTransform = Garage.Instance.carsArray[DataManager.Instance.currentCar].transform;
         cameraTransform.LookAt(targetTransform.position);
     }
 
@@ -48,7 +48,7 @@ public class RotateCameraButton : BaseUIButtonScript, IEventSystemHandler, IBegi
     void Update()
     {
         // Re-read every frame so the orbit follows the newly chosen car after a switch.
-        targetTransform = CustomUnitySingleton<Garage>.Instance.carsArray[DataManager.Instance.currentCar].transform;
+        targetTransform = Garage.Instance.carsArray[DataManager.Instance.currentCar].transform;
 
         // Steps by a fixed amount per frame, so idle drift and momentum decay follow frame rate.
         mTime += 0.01f;

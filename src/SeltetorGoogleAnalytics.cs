@@ -47,7 +47,7 @@ public class SeltetorGoogleAnalytics : PersistentLocalSingleton<SeltetorGoogleAn
     protected override void CustomStart()
     {
         // tracking ID
-        string trackingID = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.googleAnalyticsId;
+        string trackingID = LocalDataManager.Instance.localData.googleAnalyticsId;
         // sobreescrever a variável trackingID em modo desenvolver (não faz sentido ver relatórios das pessoas mexendo no jogo)
         if (UnityEngine.Debug.isDebugBuild || UnityEngine.Application.isEditor)
         {
@@ -98,8 +98,8 @@ public class SeltetorGoogleAnalytics : PersistentLocalSingleton<SeltetorGoogleAn
         }
         
         // vars for game reports
-        string bundleId = CustomUnitySingletonPersistent<LocalDataManager>.Instance.bundleId; // "App.Brand.Title"
-        string bundleVersion = CustomUnitySingletonPersistent<LocalDataManager>.Instance.bundleVersion; // "major.minor.bugfix"
+        string bundleId = LocalDataManager.Instance.bundleId; // "App.Brand.Title"
+        string bundleVersion = LocalDataManager.Instance.bundleVersion; // "major.minor.bugfix"
         
         // Must run before analyticsDisabled is read or written below, since the stored opt-out is
         // applied to the initialized instance.

@@ -11,7 +11,7 @@ public class SimpleAnimationPreloader : MonoBehaviour
 		                     {
 			Utils.playTween(animationObject.gameObject, true, (GameObject a) =>
 			                {
-				CustomUnitySingletonPersistent<TransitionManager>.Instance.navigateToScene("GameScene");
+				TransitionManager.Instance.navigateToScene("GameScene");
 			});
 		});
 	}

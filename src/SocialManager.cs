@@ -19,10 +19,10 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
 	protected override void CustomStart () {
 		//Return if in Editor
 		if (Application.isEditor) return;
-		if (!string.IsNullOrEmpty(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.facebookId)) {
-			SA_Singleton<SPFacebook>.Instance.OnInitCompleteAction += OnPluginFacebookInit;
-			SA_Singleton<SPFacebook>.Instance.OnFocusChangedAction += OnFocusChanged;
-			SA_Singleton<SPFacebook>.Instance.OnAuthCompleteAction += OnPluginFacebookAuth;
+		if (!string.IsNullOrEmpty(LocalDataManager.Instance.localData.facebookId)) {
+			SPFacebook.Instance.OnInitCompleteAction += OnPluginFacebookInit;
+			SPFacebook.Instance.OnFocusChangedAction += OnFocusChanged;
+			SPFacebook.Instance.OnAuthCompleteAction += OnPluginFacebookAuth;
 			// Players who logged in before are logged in again at start; everyone else only gets
 			// init.
 			if(DataManager.Instance.persistentObject.hasLoginOnFacebook)
@@ -38,13 +38,13 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
 		//Return if in Editor
 		if (Application.isEditor) return;
 		onFacebookInit = onComplete;
-		if(SA_Singleton<SPFacebook>.Instance.IsInited) {
+		if(SPFacebook.Instance.IsInited) {
 			// If already initialised, the callback runs at once instead of waiting for
 			// OnPluginFacebookInit.
 			if(onFacebookInit != null) onFacebookInit();
 			onFacebookInit = null;
 		}else{
-			SA_Singleton<SPFacebook>.Instance.Init();
+			SPFacebook.Instance.Init();
 		}
 	}
 
@@ -54,11 +54,11 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
 		// Login waits for init. Its callback is stored only after init completes.
 		facebookInit(delegate {
 			onFacebookLogin = onComplete;
-			if(SA_Singleton<SPFacebook>.Instance.IsLoggedIn) {
+			if(SPFacebook.Instance.IsLoggedIn) {
 				if(onFacebookLogin != null) onFacebookLogin();
 				onFacebookLogin = null;
 			}else{
-				SA_Singleton<SPFacebook>.Instance.Login();
+				SPFacebook.Instance.Login();
 			}
 		});
 	}
@@ -72,7 +72,7 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
 	}
 
 	private void OnPluginFacebookAuth (FBResult result) {
-		if(SA_Singleton<SPFacebook>.Instance.IsLoggedIn) {
+		if(SPFacebook.Instance.IsLoggedIn) {
 			Debug.Log("user Login -> true");
 			// Persisted so the next start logs in automatically.
 			DataManager.Instance.persistentObject.hasLoginOnFacebook = true;
@@ -94,7 +94,7 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
     #region Social Integrations
     public void shareOnTwitter() {
 		// Message is built from LocalDataManager's appName and shortAppName.
-		string message = "Play this awesome game: " + CustomUnitySingletonPersistent<LocalDataManager>.Instance.appName + "   #" + CustomUnitySingletonPersistent<LocalDataManager>.Instance.shortAppName;
+		string message = "Play this awesome game: " + LocalDataManager.Instance.appName + "   #" + LocalDataManager.Instance.shortAppName;
 		SPShareUtility.TwitterShare (message);
 	}
     #endregion
@@ -106,11 +106,11 @@ public class SocialManager : PersistentLocalSingleton<SocialManager>
 		if (Application.isEditor || Application.isWebPlayer) {
 			Application.OpenURL (CALNENIA_PAGE_URL);
 		} else if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-			CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("SocialAction", new Dictionary<string, object>() {
+			AnalyticsManager.Instance.SendEventHit("SocialAction", new Dictionary<string, object>() {
 				{"Action", "facebook_click"}
 			});
 			facebookLogin(delegate {
-				CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit("SocialAction", new Dictionary<string, object>() {
+				AnalyticsManager.Instance.SendEventHit("SocialAction", new Dictionary<string, object>() {
 					{"Action", "facebook_login"}
 				});
 				Application.OpenURL (Application.platform == RuntimePlatform.Android ? CALNENIA_PAGE_ANDROID : CALNENIA_PAGE_IPHONE);

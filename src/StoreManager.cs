@@ -19,11 +19,11 @@ public class StoreManager : PersistentLocalSingleton<StoreManager> {
 
 	// in-app purchase
 	public void buyDiamondPack (int index, int value) {
-		string productId = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName+index;
+		string productId = LocalDataManager.Instance.localData.storeSettings.diamondsPacksName+index;
 		Debug.Log ("On Purchase " + productId);
 
 		// analytics purchase click 
-		CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit ("PurchaseClick", new Dictionary<string, object>() {
+		AnalyticsManager.Instance.SendEventHit ("PurchaseClick", new Dictionary<string, object>() {
 			{"Type", "diamond"},
 			{"ProductId", productId},
 			{"Index", "_"+index},
@@ -43,7 +43,7 @@ public class StoreManager : PersistentLocalSingleton<StoreManager> {
 					string signature = Application.platform == RuntimePlatform.Android ? result.Google_PurchaseInfo.signature : null;
 
 					// purchase checkout event
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.SendEventHit ("PurchaseClick", new Dictionary<string, object>() {
+					AnalyticsManager.Instance.SendEventHit ("PurchaseClick", new Dictionary<string, object>() {
 						{"Type", "diamond"},
 						{"ProductId", productId},
 						{"Index", "_"+index},
@@ -54,7 +54,7 @@ public class StoreManager : PersistentLocalSingleton<StoreManager> {
 					});
 
 					// Analytics custom metrics : ACTUAL PRICE
-					CustomUnitySingletonPersistent<AnalyticsManager>.Instance.Transaction ("OnPurchase", decimal.Parse(result.product.ActualPrice), result.product.CurrencyCode, hashCode, signature);
+					AnalyticsManager.Instance.Transaction ("OnPurchase", decimal.Parse(result.product.ActualPrice), result.product.CurrencyCode, hashCode, signature);
 				}
 
 				// when purchase is complete

@@ -23,27 +23,27 @@ public class StorePanel : MonoBehaviour
     {
         // Table setup runs in the callback passed to getLocalData, because it reads
         // localData.storeSettings.
-        CustomUnitySingletonPersistent<LocalDataManager>.Instance.getLocalData(initialize);
+        LocalDataManager.Instance.getLocalData(initialize);
     }
     private void initialize()
     {
         // Slot 0 is the free video pack and slot i ≥ 1 shows diamondPacks[i - 1], so three packs
         // give four buttons.
-        buttonsDiamondsTable.number = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks.Length + 1;
+        buttonsDiamondsTable.number = LocalDataManager.Instance.localData.storeSettings.diamondPacks.Length + 1;
         buttonsDiamondsTable.refresh();
 
         for (int i = 0; i < buttonsDiamondsTable.elementsList.Count; i++)
         {
             if (i == 0)
             {
-                buttonsDiamondsTable.elementsList[0].GetComponent<ItemButtonStore>().setButton(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.videoAdsRewardDiamonds +
+                buttonsDiamondsTable.elementsList[0].GetComponent<ItemButtonStore>().setButton(LocalDataManager.Instance.localData.storeSettings.videoAdsRewardDiamonds +
                                                                                                "x", "FREE", 0);
             }
             else
             {
                 // Product ids append the zero-based pack index, e.g. button 1 looks up
                 // diamondsPacksName + "0".
-                UM_InAppProduct lProduct = SA_Singleton<UM_InAppPurchaseManager>.Instance.GetProductById(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName + (i - 1));
+                UM_InAppProduct lProduct = UM_InAppPurchaseManager.Instance.GetProductById(LocalDataManager.Instance.localData.storeSettings.diamondsPacksName + (i - 1));
                 string price = "";
                 if ((lProduct != null) && (!string.IsNullOrEmpty(lProduct.ActualPrice)))
                 {
@@ -51,10 +51,10 @@ public class StorePanel : MonoBehaviour
                 }
                 else
                 {
-                    price = priceValues[CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[i - 1].skuIndex] + " $";
+                    price = priceValues[LocalDataManager.Instance.localData.storeSettings.diamondPacks[i - 1].skuIndex] + " $";
                 }
 
-                buttonsDiamondsTable.elementsList[i].GetComponent<ItemButtonStore>().setButton(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[i - 1].value +
+                buttonsDiamondsTable.elementsList[i].GetComponent<ItemButtonStore>().setButton(LocalDataManager.Instance.localData.storeSettings.diamondPacks[i - 1].value +
                                                                                                "x", price, i);
             }
             // Copy i so each listener keeps its own index; capturing the loop variable would give
@@ -66,7 +66,7 @@ public class StorePanel : MonoBehaviour
 
     void Update()
     {
-        buttonsDiamondsTable.elementsList[0].GetComponent<ItemButtonStore>().icon.index = PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo() ? 1 : 0;
+        buttonsDiamondsTable.elementsList[0].GetComponent<ItemButtonStore>().icon.index = GlobalAdManager.Instance.hasVideo() ? 1 : 0;
         if (DataManager.Instance.persistentObject.analyticsUserType)
         {
             removeAdsLabel.SetActive(false);
@@ -77,23 +77,23 @@ public class StorePanel : MonoBehaviour
     {
         if (index == 0)
         {
-            PersistentLocalSingleton<GlobalAdManager>.Instance.showVideoAds(() =>
+            GlobalAdManager.Instance.showVideoAds(() =>
             {
                 print("Receive reward!");
                 // Diamonds are granted only inside the reward callback, not when the video is
                 // requested.
-                DataManager.Instance.persistentObject.diamonds += CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.videoAdsRewardDiamonds;
+                DataManager.Instance.persistentObject.diamonds += LocalDataManager.Instance.localData.storeSettings.videoAdsRewardDiamonds;
             }, "get_reward");
         }
         else
         {
-            PersistentLocalSingleton<StoreManager>.Instance.buyDiamondPack(index - 1,
-                CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[index - 1].value);
+            StoreManager.Instance.buyDiamondPack(index - 1,
+                LocalDataManager.Instance.localData.storeSettings.diamondPacks[index - 1].value);
         }
     }
 
     public void resetTransactions()
     {
-        SA_Singleton<UM_InAppPurchaseManager>.Instance.RestorePurchases();
+        UM_InAppPurchaseManager.Instance.RestorePurchases();
     }
 }

@@ -12,11 +12,11 @@ public class TestBaseScript : MonoBehaviour
     void Update()
     {
         // Logs every frame whether a rewarded video is ready.
-        print(PersistentLocalSingleton<UnityAdsManager>.Instance.hasVideo());
+        print(UnityAdsManager.Instance.hasVideo());
     }
 
     public void showVideo()
     {
-        PersistentLocalSingleton<UnityAdsManager>.Instance.showVideo(null);
+        UnityAdsManager.Instance.showVideo(null);
     }
 }

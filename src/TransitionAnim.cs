@@ -28,7 +28,7 @@ public class TransitionAnim : MonoBehaviour
 		// The backdrop callback ends the UI transition before this object is deactivated.
 		Utils.playTween(backGameObject, false, (GameObject a) =>
 		                {
-			CustomUnitySingleton<UserInterface>.Instance.endTransition();
+			UserInterface.Instance.endTransition();
 			gameObject.SetActive(false);
 		}, true, 0.7f);
 	}

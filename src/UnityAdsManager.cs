@@ -15,8 +15,8 @@ public class UnityAdsManager : PersistentLocalSingleton<UnityAdsManager>, AdProv
 		if (Advertisement.isSupported)
 		{
 			// The second argument is false, which means test mode is off.
-			Advertisement.Initialize(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.getUnityAdsId, false);
-			Debug.Log("UNITY ADS CUSTOM: try initialized " + Application.platform + "  / " + CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.getUnityAdsId);
+			Advertisement.Initialize(LocalDataManager.Instance.localData.getUnityAdsId, false);
+			Debug.Log("UNITY ADS CUSTOM: try initialized " + Application.platform + "  / " + LocalDataManager.Instance.localData.getUnityAdsId);
 		}
 		else
 		{
@@ -59,7 +59,7 @@ public class UnityAdsManager : PersistentLocalSingleton<UnityAdsManager>, AdProv
 				default:
 					throw new ArgumentOutOfRangeException("result");
 			}
-			CustomUnitySingletonPersistent<SoundManager>.Instance.restartMusic();
+			SoundManager.Instance.restartMusic();
 		};
 
 		// If the ad is not ready, nothing is shown and the callback never fires.

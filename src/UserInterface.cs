@@ -134,8 +134,8 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 				goToPanel(panel);
 			}
 
-			PersistentLocalSingleton<SeltetorGoogleAnalytics>.Instance.changeScreen(screen.ToString());
-			PersistentLocalSingleton<MobileManager>.Instance.rateThisApp();
+			SeltetorGoogleAnalytics.Instance.changeScreen(screen.ToString());
+			MobileManager.Instance.rateThisApp();
 
 			transitionCallback = callback;
 			transitionAnim.endTransitionAnim();
@@ -157,6 +157,6 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 
 	public void completeTransaction(bool success)
 	{
-		PersistentLocalSingleton<MobileManager>.Instance.nativeMessage("Purchase", success ? "Purchase completed!" : "Purchase failed");
+		MobileManager.Instance.nativeMessage("Purchase", success ? "Purchase completed!" : "Purchase failed");
 	}
 }

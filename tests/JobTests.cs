@@ -33,7 +33,7 @@ public class JobTests : GameTest
 			Run("wait 0.03125");
 			if (Active("PreloaderAnimation")) frames.Add(Find<ImageArray>("PreloaderAnimation").index);
 			if (Active("TransitionLoad") && labels.Count == 0)
-				CustomUnitySingletonPersistent<TransitionManager>.Instance.navigateToScene("Debug");
+				TransitionManager.Instance.navigateToScene("Debug");
 			if (Active("TransitionLoad") && (labels.Count == 0 || labels.Last() != Label("LoadingLabel"))) labels.Add(Label("LoadingLabel"));
 		}
 		Assert.Equal(Enumerable.Range(0, 8), frames.OrderBy(f => f));
@@ -55,7 +55,7 @@ public class JobTests : GameTest
 	public void TheShippedSettingsAreParsedAndStartTheWaitingManagers()
 	{
 		ToTitle();
-		LocalDataObject settings = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData;
+		LocalDataObject settings = LocalDataManager.Instance.localData;
 		Assert.Equal("000000000", settings.appleId);
 		Assert.Equal("UA-00000000-1", settings.googleAnalyticsId);
 		Assert.Equal(new[] { 1, 3, 2, 2 }, new[] { settings.gameUpdateLevel, settings.rateThisAppAfterTransitions, settings.showInterstitialAfterContinue, settings.showInterstitialAfterRestart });
@@ -70,10 +70,10 @@ public class JobTests : GameTest
 		Assert.Contains("[UnityAds] initialize game id 0000000", Output());
 		Assert.Empty(GoogleSpreadsheetUtils.loadQueue); // each failed request is taken off the queue
 
-		Data.persistentObject.localDataStrings = new List<string> { CustomUnitySingletonPersistent<LocalDataManager>.Instance.localDataStrings[0] };
+		Data.persistentObject.localDataStrings = new List<string> { LocalDataManager.Instance.localDataStrings[0] };
 		Run("quit"); // a save that cached the first sheet alone: the others come from the shipped copy
 		ToTitle();
-		Assert.Equal("Spielen", CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.localizationStrings["de"]["play"]);
+		Assert.Equal("Spielen", LocalDataManager.Instance.localData.localizationStrings["de"]["play"]);
 	}
 
 	[Fact]
@@ -290,10 +290,10 @@ public class JobTests : GameTest
 		Ads.showInterstitial("second");
 		Assert.True(Hit("ec=AdStarted_Interstitial", "ea=AdProvider", "el=ChartboostCustomManager"));
 		Run("wait 0.5");
-		Assert.True(CustomUnitySingletonPersistent<SoundManager>.Instance.isPaused);
+		Assert.True(SoundManager.Instance.isPaused);
 		Assert.Contains("[Audio] Music volume 0", Output());
 		Run("wait 1");
-		Assert.False(CustomUnitySingletonPersistent<SoundManager>.Instance.isPaused);
+		Assert.False(SoundManager.Instance.isPaused);
 		Assert.Contains("[Audio] Music volume 1", Output());
 		bool rewarded = false;
 		Ads.showVideoAds(() => rewarded = true, "reward");
@@ -314,7 +314,7 @@ public class JobTests : GameTest
 		Assert.True(AudioController.IsPlaying("AmbianceMusic1"));
 		Assert.True(AudioController.IsPlaying("TitleJingle"));
 		Run("click MusicOffButton", "click SoundOffButton");
-		Assert.False(CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled);
+		Assert.False(SoundManager.Instance.musicEnabled);
 		Assert.Equal(0f, Data.persistentObject.soundVolume);
 		Run("click LevelSelectButton", "wait 1", "click Pack0", "wait 1", "click Level0", "wait 3");
 		Assert.False(AudioController.IsPlaying("TitleJingle"));
@@ -325,7 +325,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Audio] Music volume 0", output);
 		Assert.Contains("[Audio] Sound volume 0", output);
 		Run("click MusicOnButton");
-		Assert.True(CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled);
+		Assert.True(SoundManager.Instance.musicEnabled);
 		Assert.Contains("[Audio] Music volume 1", Output());
 	}
 

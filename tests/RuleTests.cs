@@ -10,7 +10,7 @@ using Xunit;
 public class RuleTests : GameTest
 {
 	static PersistentObjectData Save { get { return Data.persistentObject; } }
-	static LocalDataObject Settings { get { return CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData; } }
+	static LocalDataObject Settings { get { return LocalDataManager.Instance.localData; } }
 	int Count(string part) { return Hits().Count(h => h.Contains(part)); }
 
 	// ------------------------------------------------------------ DataManager
