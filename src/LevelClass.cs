@@ -92,11 +92,11 @@ public class LevelClass : MonoBehaviour {
 
     public void goNextSpot(){
         
-        var gg = currentSpot.gameObject;
+        var spotObject = currentSpot.gameObject;
         // The old spot fades out and is deactivated in the callback. The index advances straight
         // away, so callers must not call this on the final spot.
-        Utils.playTween(gg,false,delegate(GameObject a) { 
-            gg.SetActive(false);
+        Utils.playTween(spotObject,false,delegate(GameObject a) { 
+            spotObject.SetActive(false);
         },true,-1f);
 
         currentSpotIndex++;

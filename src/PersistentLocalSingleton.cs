@@ -20,13 +20,11 @@ public abstract class PersistentLocalSingleton<T> : MonoBehaviour where T : Comp
 
 	private void Awake()
 	{
-        {
-			// Renaming to the type name keeps the persistent object identifiable once it has moved
-			// into the DontDestroyOnLoad scene.
-			if (!this.name.Equals(typeof(T).Name))
-			{
-				this.name = (typeof(T).Name);
-			}
+		// Renaming to the type name keeps the persistent object identifiable once it has moved
+		// into the DontDestroyOnLoad scene.
+		if (!this.name.Equals(typeof(T).Name))
+		{
+			this.name = typeof(T).Name;
 		}
 
 		DontDestroyOnLoad(gameObject);

@@ -204,8 +204,7 @@ public static class Utils
 		// Mathf.Sign(0) is 1, so parallel vectors count as a positive angle. The result stays
 		// within -180..180.
 		float sign = Mathf.Sign(Vector3.Dot(n, Vector3.Cross(a, b)));
-		float signedAngle = angle * sign;
-		return signedAngle;
+		return angle * sign;
 	}
 	
 	public static float SignedAngleNormalizedBetween(Vector3 a, Vector3 b, Vector3 n)
@@ -518,11 +517,9 @@ public static class Utils
 
 	public static object GetField(this object inObj, string fieldName) {
 		object objRef = null;
-		{
-			System.Reflection.FieldInfo fieldInfo = inObj.GetType().GetField(fieldName);
-			if (fieldInfo != null) {
-				objRef = fieldInfo.GetValue(inObj);
-			}
+		System.Reflection.FieldInfo fieldInfo = inObj.GetType().GetField(fieldName);
+		if (fieldInfo != null) {
+			objRef = fieldInfo.GetValue(inObj);
 		}
 		return objRef;
 	}
