@@ -63,7 +63,7 @@ public class SteeringWheelScript : BaseUIButtonScript, IBeginDragHandler, IEndDr
 	private float CurrentTouchAngle
 	{
 		// Degrees of the vector from the touch to the wheel centre.
-		get {return 180/Mathf.PI * Mathf.Atan2((transform.position.y - currentTouch.y), (transform.position.x - currentTouch.x));}
+		get {return Mathf.Rad2Deg * Mathf.Atan2((transform.position.y - currentTouch.y), (transform.position.x - currentTouch.x));}
 	}
 	
 	public void OnBeginDrag(PointerEventData eventData) 
